@@ -1,0 +1,32 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+
+namespace ElleRa.Base.Browser
+{
+    public sealed class CookieHelper
+    {
+        public static void SaveCookie(string name, string value, double time)
+        {
+            HttpCookie cookie = new HttpCookie(name);
+            DateTime now = DateTime.Now;
+            cookie.Value = value;
+            //当time为0的时候，创建的是会话Cookie,否则是永久Cookie
+            if (time != 0) cookie.Expires = now.AddDays(time);
+
+            if (HttpContext.Current.Response.Cookies[name] != null) HttpContext.Current.Response.Cookies.Remove(name);
+
+            HttpContext.Current.Response.Cookies.Add(cookie);
+        }
+
+        public static string GetCookieValue(string name)
+        {
+            return HttpContext.Current.Request.Cookies[name].Value;
+        }
+
+        public static void ClearCookie(string name)
+        {
+            HttpContext.Current.Response.Cookies.Remove(name);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System.Data.OleDb;
+using System.Data;
+using System.Windows.Forms;
+
+namespace ElleRa.DataBase
+{
+    public class DataAccess
+    {
+        private static OleDbConnection con;
+        public DataAccess()
+        {
+
+        }
+        public static void Open()
+        {
+            //打开数据库
+
+            string sconStr = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Application.StartupPath + @"\local.db";
+            if (con == null)
+            {
+                con = new OleDbConnection(sconStr);
+            }
+            if (con.State == ConnectionState.Closed)
+            {
+                con.Open();
+            }
+        }
+
+
+        public static OleDbCommand CreateCommand(string sqlStr)
+        {
+            Open();
+            //创建命令
+            OleDbCommand cmd = new OleDbCommand();
+            cmd.CommandType = CommandType.Text;
+            cmd.CommandText = sqlStr;
+            cmd.Connection = con;
+            return cmd;
+        }
+
+        public static OleDbCommand CreateCommand(string sqlStr,OleDbParameter[] parame)
+        {
+            Open();
+            //创建命令
+            OleDbCommand cmd = new OleDbCommand();
+            cmd.CommandType = CommandType.Text;
+
+            cmd.CommandText = sqlStr;
+            cmd.Connection = con;
+            if (parame != null)
+            {
+                foreach (OleDbParameter p in parame)
+                {
+                    cmd.Parameters.Add(p);
+                }
+            }
+            return cmd;
+        }
+
+        public static OleDbDataReader GetReader(string sqlStr)
+        {
+            OleDbCommand cmd = CreateCommand(sqlStr);
+            OleDbDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            return reader;
+        }
+
+        public static bool ExecuteNonQury(string sqlStr)
+        {
+            OleDbCommand cmd = CreateCommand(sqlStr);
+            int i = cmd.ExecuteNonQuery();
+            if (i == -1 | i == 0)
+            {
+                cmd.Dispose();
+                Close();
+                return false;
+            }
+            else
+            {
+                cmd.Dispose();
+                Close();
+                return true;
+            }
+        }
+
+        public static DataTable GetDataSet(string sqlStr)
+        {
+            DataTable ds = new DataTable();
+            OleDbCommand cmd = CreateCommand(sqlStr);
+            OleDbDataAdapter oda = new OleDbDataAdapter(cmd);
+            oda.Fill(ds);
+            cmd.Dispose();
+            Close();
+            oda.Dispose();
+            return ds;
+        }
+        private static void Close()
+        {
+            if (con != null)
+            {
+                con.Close();
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Security.Cryptography;
+
+namespace ElleRa.Security
+{
+    public sealed class RijndaelHelper : SymmetricAlgorithmHelper
+    {
+        public RijndaelHelper(string key, string iv)
+            : base(key, iv)
+        {
+            sa = new RC2CryptoServiceProvider();
+            Key = key;
+            IV = iv;
+        }
+
+        public RijndaelHelper(string key)
+            : base(key)
+        {
+            sa = new RC2CryptoServiceProvider();
+            Key = key;
+            IV = "#$^%&&*Yisifhsfjsljfslhgosdshf54642921sdfjskhf97(*&(*";
+        }
+    }
+}
