@@ -29,7 +29,10 @@ fi
 dotnet build tests/ElleRa.Tests -c Release -nologo -v q -clp:ErrorsOnly
 export PATH="$PWD/stubs:$PATH" LANG=zh_CN.GB2312
 out=tests/ElleRa.Tests/bin/Release/net48
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# 运行器放在 ElleRa.dll 旁且不另建应用程序域：ElleRa 按 AppDomain.BaseDirectory 找自己的 dll 与日志，
+# 测试的 App.config 即运行器的配置
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,*.dll} $out/
+cp $out/ElleRa.Tests.dll.config $out/xunit.console.exe.config
 cd $out
-xvfb-run -a mono "$runner" ElleRa.Tests.dll -noappdomain -parallel none | tee /tmp/ellera-tests.log || true
+xvfb-run -a mono xunit.console.exe ElleRa.Tests.dll -noappdomain -parallel none | tee /tmp/ellera-tests.log || true
 awk '/^=== TEST EXECUTION SUMMARY ===/{s=1} s&&/Total:/{for(i=1;i<=NF;i++){if($i=="Failed:"||$i=="Errors:")f+=$(i+1);if($i=="Total:")t=$(i+1);if($i=="Skipped:")k=$(i+1)}} END{gsub(",","",f);gsub(",","",t);gsub(",","",k);print t-f-k " passed, " f " failed"; exit (f>0||t==0)}' /tmp/ellera-tests.log
