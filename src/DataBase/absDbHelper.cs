@@ -151,7 +151,7 @@ namespace ElleRa.Database
                 returnValue.SourceColumn = string.Empty;
                 returnValue.SourceVersion = DataRowVersion.Default;
                 returnValue.Value = null;
-                command.Parameters.Add(returnValue);
+                command.Parameters.Insert(0, returnValue);
 
             }
             return command;
@@ -388,19 +388,18 @@ namespace ElleRa.Database
             try
             {
                  cmd = CreateComand(sqlString);
-                // The finally block closes the shared connection before the caller gets the
-                // reader, so the reader is returned attached to a closed connection.
-                DbDataReader myReader = cmd.ExecuteReader();
+                // The reader closes the shared connection when the caller closes it.
+                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 return myReader;
             }
             catch (Exception e)
             {
                 ErrorLog.Instance.Write(e);
+                Connection.Close();
                 return null;
             }finally
             {
                 cmd.Dispose();
-                Connection.Close();
             }
             
         }
@@ -413,7 +412,7 @@ namespace ElleRa.Database
             try
             {
                  cmd = CreateComand(sqlString, cmdParms);
-                DbDataReader myReader = cmd.ExecuteReader();
+                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();
                 return myReader;
             }
@@ -422,12 +421,12 @@ namespace ElleRa.Database
                 ErrorLog.Instance.Write(e);
                 if (cmd != null)
                     cmd.Cancel();
+                Connection.Close();
                 return null;
             }
             finally
             {
                 cmd.Dispose();
-                Connection.Close();
             }
         }
         #endregion
@@ -677,7 +676,7 @@ namespace ElleRa.Database
             try
             {
                  cmd = CreateComand(storedProcessName, parameters);
-                DbDataReader result = cmd.ExecuteReader();
+                DbDataReader result = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 //清除所有参数
                 cmd.Parameters.Clear();
                 return result;
@@ -685,10 +684,10 @@ namespace ElleRa.Database
             catch (Exception e)
             {
                 ErrorLog.Instance.Write(e);
+                Connection.Close();
                 return null;
             }finally
             {
-                Connection.Close();
                  cmd.Dispose();
             }
         }
