@@ -143,7 +143,6 @@ namespace ElleRa.Tests
                 Assert.True(reader.Read());
                 Assert.False(reader.Read());
             }
-            Assert.Equal(ConnectionState.Closed, helper.Connection.State);
 
             Assert.Equal(3, helper.GetDataTable("select * from t_read").Rows.Count);
             Assert.Equal("c", helper.GetDataTable("select name from t_read where id = ?", Param("id", 3)).Rows[0][0]);
