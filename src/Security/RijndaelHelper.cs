@@ -7,7 +7,7 @@ namespace ElleRa.Security
         public RijndaelHelper(string key, string iv)
             : base(key, iv)
         {
-            sa = new RC2CryptoServiceProvider();
+            sa = new RijndaelManaged();
             Key = key;
             IV = iv;
         }
@@ -15,7 +15,7 @@ namespace ElleRa.Security
         public RijndaelHelper(string key)
             : base(key)
         {
-            sa = new RC2CryptoServiceProvider();
+            sa = new RijndaelManaged();
             Key = key;
             IV = "#$^%&&*Yisifhsfjsljfslhgosdshf54642921sdfjskhf97(*&(*";
         }

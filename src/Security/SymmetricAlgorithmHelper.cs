@@ -237,9 +237,9 @@ namespace ElleRa.Security
                 mStream = new MemoryStream(buffer, 0, buffer.Length);
                 ICryptoTransform desDecrypt = sa.CreateDecryptor();
                 cStream = new CryptoStream(mStream, desDecrypt, CryptoStreamMode.Read);
-                StreamReader sReader = new StreamReader(cStream);
-                string retRawText = sReader.ReadToEnd();
-                return UTF8Encoding.UTF8.GetBytes(retRawText) ;
+                MemoryStream output = new MemoryStream();
+                cStream.CopyTo(output);
+                return output.ToArray();
                 
             }
             catch (Exception ex)
