@@ -91,10 +91,10 @@ namespace ElleRa.Tests
             Assert.Equal(3L, helper.ExecuteScalar("select count(*) from t_exec"));
 
             // 列表中一条失败，整批都不生效；错误写入日志而不抛出
-            int logged = LastLog().Length;
-            helper.ExecuteSql(new[] { "insert into t_exec values (4, 'four')", "insert into t_exec values (1, 'dup')" });
+            string missing = "t_missing_" + Guid.NewGuid().ToString("N");
+            helper.ExecuteSql(new[] { "insert into t_exec values (4, 'four')", "insert into " + missing + " values (1)" });
             Assert.Null(helper.ExecuteScalar("select name from t_exec where id = 4"));
-            Assert.Contains("t_exec_pkey", LastLog().Substring(logged));
+            Assert.Contains(missing, LastLog());
 
             Hashtable list = new Hashtable();
             list.Add("insert into t_exec values (?, ?)", new[] { Param("id", 5), Param("name", "five") });
