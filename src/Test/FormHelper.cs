@@ -41,8 +41,17 @@ namespace ElleRa.Test
         /// <param name="title"></param>
         public static void Display(DataTable input,string title="数据查看测试")
         {
-            DataView view=new DataView();
-
+            DataView view=new DataView(input);
+            using (Form form = new Form())
+            {
+                form.Text = title;
+                DataGridView grid = new DataGridView();
+                grid.Dock = DockStyle.Fill;
+                grid.ReadOnly = true;
+                grid.DataSource = view;
+                form.Controls.Add(grid);
+                form.ShowDialog();
+            }
         }
         #endregion
     }
