@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # 在干净的 Debian 上安装所需软件包、生成 GB2312 区域、启动 PostgreSQL，构建 ElleRa 并运行全部测试。
 set -eo pipefail
+export DOTNET_NOLOGO=1 DOTNET_CLI_TELEMETRY_OPTOUT=1
 cd "$(dirname "$0")"
 
 need=""
