@@ -27,6 +27,7 @@ if ! "$PGBIN/pg_isready" -q -h 127.0.0.1 -p $PGPORT; then
         -c "CREATE USER ellera PASSWORD 'ellera'" -c "CREATE DATABASE ellera OWNER ellera"
 fi
 
+dotnet build example -nologo -v q -clp:ErrorsOnly
 dotnet build tests/ElleRa.Tests -c Release -nologo -v q -clp:ErrorsOnly
 export PATH="$PWD/stubs:$PATH" LANG=zh_CN.GB2312
 out=tests/ElleRa.Tests/bin/Release/net48
@@ -35,5 +36,5 @@ out=tests/ElleRa.Tests/bin/Release/net48
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/{xunit.console.exe,*.dll} $out/
 cp $out/ElleRa.Tests.dll.config $out/xunit.console.exe.config
 cd $out
-xvfb-run -a mono xunit.console.exe ElleRa.Tests.dll -noappdomain -parallel none | tee /tmp/ellera-tests.log || true
+timeout 1200 xvfb-run -a mono xunit.console.exe ElleRa.Tests.dll -noappdomain -parallel none | tee /tmp/ellera-tests.log || true
 awk '/^=== TEST EXECUTION SUMMARY ===/{s=1} s&&/Total:/{for(i=1;i<=NF;i++){if($i=="Failed:"||$i=="Errors:")f+=$(i+1);if($i=="Total:")t=$(i+1);if($i=="Skipped:")k=$(i+1)}} END{gsub(",","",f);gsub(",","",t);gsub(",","",k);print t-f-k " passed, " f " failed"; exit (f>0||t==0)}' /tmp/ellera-tests.log

@@ -73,10 +73,11 @@ namespace ElleRa.Tests
         [Fact]
         public void ConfigKeepsOneHelper()
         {
-            absDbHelper configured = DbHelperFactory.Config(setting.ConnectionString, DatabaseType.Odbc);
+            // 按 App.config 中连接串的名称配置一次，此后的配置都得到同一个辅助类
+            absDbHelper configured = DbHelperFactory.Config(false, "ellera");
             Assert.IsType<OdbcHelper>(configured);
             Assert.Equal(setting.ConnectionString, configured.ConnectionString);
-            Assert.Same(configured, DbHelperFactory.Config(false, "ellera"));
+            Assert.Same(configured, DbHelperFactory.Config(setting.ConnectionString, DatabaseType.Odbc));
             Assert.Same(configured, DbHelperFactory.Config("other", "System.Data.Odbc"));
             Assert.Same(configured, DbHelperFactory.Helper);
             Assert.Equal(1, configured.ExecuteScalar("select 1"));
