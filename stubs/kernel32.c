@@ -56,16 +56,13 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
                 break;
             }
         }
+        fclose(f);
     }
-    if (size <= 0) {
-        if (f) fclose(f);
-        return 0;
-    }
+    if (size <= 0) return 0;
     n = (int)strlen(found);
     if (n > size - 1) n = size - 1;
     memcpy(ret, found, n);
     ret[n] = '\0';
-    if (f) fclose(f);
     return n;
 }
 
