@@ -33,7 +33,7 @@ namespace ElleRa.Tests
             }
         }
 
-        static string LogText()
+        internal static string LogText()
         {
             return File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "ErrorLog.log");
         }

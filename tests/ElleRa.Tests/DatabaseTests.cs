@@ -6,7 +6,6 @@ using System.Data.Common;
 using System.Data.Odbc;
 using System.Data.OracleClient;
 using System.Data.SqlClient;
-using System.IO;
 using ElleRa.Database;
 using Xunit;
 
@@ -35,11 +34,6 @@ namespace ElleRa.Tests
         {
             helper.ExecuteSql("drop table if exists " + name);
             helper.ExecuteSql("create table " + name + " (" + columns + ")");
-        }
-
-        static string LastLog()
-        {
-            return File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "ErrorLog.log");
         }
 
         [Fact]
@@ -95,7 +89,7 @@ namespace ElleRa.Tests
             string missing = "t_missing_" + Guid.NewGuid().ToString("N");
             helper.ExecuteSql(new[] { "insert into t_exec values (4, 'four')", "insert into " + missing + " values (1)" });
             Assert.Null(helper.ExecuteScalar("select name from t_exec where id = 4"));
-            Assert.Contains(missing, LastLog());
+            Assert.Contains(missing, CommonTests.LogText());
 
             Hashtable list = new Hashtable();
             list.Add("insert into t_exec values (?, ?)", new[] { Param("id", 5), Param("name", "five") });
