@@ -52,9 +52,11 @@ namespace ElleRa.Tests
             CheckBoxFrm frm = new CheckBoxFrm(data, "选择测试", "组", 6, null, new[] { "2" });
             string[] preselected = null, afterAll = null, afterInvert = null;
             string allText = null, invertText = null;
+            string[] clipped = null;
             WhenShown("选择测试", form =>
             {
                 List<CheckBox> boxes = All<CheckBox>(form).ToList();
+                clipped = boxes.Where(b => b.Bottom > b.Parent.ClientSize.Height).Select(b => b.Name).ToArray();
                 Func<string[]> checkedIds = () => boxes.Where(b => b.Checked).Select(b => b.Name).OrderBy(n => n).ToArray();
                 preselected = checkedIds();
                 Button select = All<Button>(form).Single(b => b.Text == "全选");
@@ -71,6 +73,8 @@ namespace ElleRa.Tests
             List<string> ids;
             frm.ShowDialog(out ids);
 
+            // 复选框都在分组框的客户区内
+            Assert.Empty(clipped);
             Assert.Equal(new[] { "2" }, preselected);
             Assert.Equal(new[] { "1", "2", "3" }, afterAll);
             Assert.Equal("反选", allText);

@@ -109,7 +109,7 @@ namespace ElleRa.Base.Client
             int height = (int)unitSize.Height + 2;
 
             gb.Location = new Point(10,10);
-            gb.Size = new Size(width * colCount + 30, height * (countFrm / colCount + 1));
+            gb.Size = new Size(width * colCount + 30, 30 + height * (countFrm / colCount + 1));
             gb.AutoSize = true;
 
             for (i = 0; i < countFrm; i++)
