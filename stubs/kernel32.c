@@ -67,7 +67,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 }
 
 /* A NULL key removes the whole section; a NULL value removes the key. Nonzero when written. */
-long WritePrivateProfileString(const char *section, const char *key, const char *val, const char *path)
+int WritePrivateProfileString(const char *section, const char *key, const char *val, const char *path)
 {
     char line[4096], buf[4096], *value, *name;
     char *out = NULL;

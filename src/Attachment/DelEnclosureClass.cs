@@ -7,14 +7,15 @@ namespace ElleRa.Attachment
 {
     public class DelEnclosureClass
     {
-        public static void Del(String fName, String fDir, String id)
+        public static Boolean Del(String fName, String fDir, String id)
         {
             try
             {
-                DelOperate(fName, fDir, id);
+                return DelOperate(fName, fDir, id);
             }
             catch
             {
+                return false;
             }
 
         }
@@ -33,8 +34,14 @@ namespace ElleRa.Attachment
                     DataTable dt1 = OracleHelper.GetDataTable(GetSqlStr);
                     FTPClient ftpClient = new FTPClient(dt1.Rows[0][0].ToString(), "/", dt1.Rows[0][1].ToString(), dt1.Rows[0][2].ToString(),21);
                     //删除FTP中的文件
-                    ftpClient.Delete(fName);
-                    ftpClient.DisConnect();
+                    try
+                    {
+                        ftpClient.Delete(fName);
+                    }
+                    finally
+                    {
+                        ftpClient.DisConnect();
+                    }
                     return true;
 
                 }

@@ -49,7 +49,13 @@ namespace ElleRa.Base
                 return 1;
             }
 
-            return Factorial(n) / (Factorial(k) * Factorial(n - k));
+            //C(n,k)=C(n,n-k)，取较小的k，按排列数计算，避免大数阶乘溢出
+            if (n - k < k)
+            {
+                k = n - k;
+            }
+
+            return Arrangement(n, k) / Factorial(k);
         }
 
         /// <summary>
@@ -70,7 +76,14 @@ namespace ElleRa.Base
                 return Factorial(n);
             }
 
-            return Factorial(n) / Factorial(n - k);
+            //只乘n-k+1到n，避免大数阶乘溢出
+            decimal result = 1;
+            for (int i = n - k + 1; i <= n; i++)
+            {
+                result *= i;
+            }
+
+            return result;
         }
 
         /// <summary>

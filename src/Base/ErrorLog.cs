@@ -180,7 +180,7 @@ namespace ElleRa.Base
 
                     foreach (DictionaryEntry dicKeyValue in e.Data)
                     {
-                        Write(dicKeyValue.Key.ToString(), dicKeyValue.Value.ToString());
+                        Write(dicKeyValue.Key.ToString(), Convert.ToString(dicKeyValue.Value));
                     }
 
                     File.AppendAllText(errorLogFilePath,StringResource.Line+

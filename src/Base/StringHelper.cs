@@ -26,7 +26,8 @@ namespace ElleRa.Base
                     byte[] b = System.Text.Encoding.Unicode.GetBytes(c, i, 1);
                     if (b.Length == 2)
                     {
-                        if (b[1] == 255)
+                        //只转换全角字符 U+FF01 到 U+FF5E
+                        if (b[1] == 255 && b[0] >= 0x01 && b[0] <= 0x5E)
                         {
                             b[0] = (byte)(b[0] + 32);
                             b[1] = 0;
@@ -59,7 +60,8 @@ namespace ElleRa.Base
                     byte[] b = System.Text.Encoding.Unicode.GetBytes(c, i, 1);
                     if (b.Length == 2)
                     {
-                        if (b[1] == 0)
+                        //只转换可见的半角字符 U+0021 到 U+007E
+                        if (b[1] == 0 && b[0] >= 0x21 && b[0] <= 0x7E)
                         {
                             b[0] = (byte)(b[0] - 32);
                             b[1] = 255;
@@ -192,7 +194,7 @@ namespace ElleRa.Base
             {
                 temp = c;
 
-                if (temp >= ' ' && temp <= '~')
+                if (temp <= '~')
                 {
                     returnstr += temp.ToString();
                     continue;
@@ -300,7 +302,7 @@ namespace ElleRa.Base
             string Api = StringResource.ChineseNumber;
             string Rmb = StringResource.ChineseUnit;
 
-            Str = ((Int64)(money * 100)).ToString();  //金额乘100后转为字符串，即分为单位。
+            Str = ((Int64)(Math.Abs(money) * 100)).ToString();  //金额绝对值乘100后转为字符串，即分为单位。
 
             int Length = Str.Length;   //取长度
 
@@ -360,7 +362,7 @@ namespace ElleRa.Base
             }
             
             System.GC.Collect();
-            return Cnm.ToString();
+            return (money < 0 ? "负" : "") + Cnm.ToString();
         }
     }
 }

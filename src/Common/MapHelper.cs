@@ -93,7 +93,9 @@ namespace ElleRa.Common
             }
             catch (Exception)
             {
-                tbl = mc.Catalog.GetTable(tableInfoEdittable.Alias);
+                //同名表已打开（可能带着其他用户的权限条件）：关闭后按本次的查询重新打开
+                mc.Catalog.CloseTable(tableInfoEdittable.Alias);
+                tbl = mc.Catalog.OpenTable(tableInfoEdittable);
             }
             return tbl;
         }

@@ -29,9 +29,9 @@ namespace ElleRa.Common
         /// <returns></returns>
         private static string Num(string value)
         {
-            // Null or empty is returned unchanged, so the slot in the SQL stays empty.
+            // Null or empty becomes null, so the slot in the SQL is never left blank.
             if (string.IsNullOrEmpty(value))
-                return value;
+                return "null";
             decimal number;
             // NumberStyles.Float with the invariant culture accepts a sign, a dot decimal, an
             // exponent and surrounding spaces. So "12.5", "-3" and "1e3" stay bare, but "1,000" or
@@ -570,9 +570,9 @@ namespace ElleRa.Common
         /// <returns></returns>
         public static string GetSql_zd_lan_model_add(string name, string style, float width, string note)
         {
-            // width is a float formatted by string.Format with the current culture and written
-            // bare into the SQL.
-            return string.Format("Insert Into gis_zd_lan_model (name,style,width,note) values ('{0}','{1}',{2},'{3}')", Esc(name), Esc(style), width, Esc(note));
+            // width is a float written bare into the SQL with the invariant culture, so the
+            // decimal separator is always a dot.
+            return string.Format("Insert Into gis_zd_lan_model (name,style,width,note) values ('{0}','{1}',{2},'{3}')", Esc(name), Esc(style), width.ToString(CultureInfo.InvariantCulture), Esc(note));
         }
 
         /// <summary>
@@ -609,7 +609,7 @@ namespace ElleRa.Common
         {
             // The id is written bare through Num, while the sibling lookups compare id as a quoted
             // string.
-            return string.Format("update gis_zd_lan_model set name ='{0}',style ='{1}',width={2},note ='{3}' where id ={4}",Esc(name),Esc(style),width,Esc(note),Num(id));
+            return string.Format("update gis_zd_lan_model set name ='{0}',style ='{1}',width={2},note ='{3}' where id ={4}",Esc(name),Esc(style),width.ToString(CultureInfo.InvariantCulture),Esc(note),Num(id));
         }
 
         /// <summary>
@@ -829,9 +829,8 @@ namespace ElleRa.Common
         /// <returns></returns>
         public static string DataInfoMan_GL_Add_exist(string id)
         {
-            // Substring match on the name, although the parameter is called id. An existing name
-            // that merely contains the new one also counts as a hit.
-            return string.Format("select * from gis_lan where name like '%{0}%'", Esc(id));
+            // Exact match on the name, although the parameter is called id.
+            return string.Format("select * from gis_lan where name = '{0}'", Esc(id));
         }
 
         /// <summary>
@@ -861,8 +860,8 @@ namespace ElleRa.Common
         /// <returns></returns>
         public static string DataInfoMan_GL_Sear(string name, string UserID)
         {
-            // The user id only appears inside the second branch of the OR.
-            return string.Format("select t.id,t.name,(select b.name from gis_bdz b where id = t.start_id)start_id,(select b.name from gis_bdz b where id = t.end_id) end_id,t.length,t.status,t.note,t.otdrlength,(case t.NETTYPE when 0 then '市网' when 1 then '农网' else '市网' end)NETTYPE from gis_lan t where t.name like '%{0}%' or (t.name like '%{0}%' and (t.designerid='{1}' or t.designcheckerid='{1}'))", Esc(name), Esc(UserID));
+            // Same visibility rule as the full listing: designed routes, or the user's own.
+            return string.Format("select t.id,t.name,(select b.name from gis_bdz b where id = t.start_id)start_id,(select b.name from gis_bdz b where id = t.end_id) end_id,t.length,t.status,t.note,t.otdrlength,(case t.NETTYPE when 0 then '市网' when 1 then '农网' else '市网' end)NETTYPE from gis_lan t where t.name like '%{0}%' and (t.designstate=2 or (t.designstate<>2 and (t.designerid='{1}' or t.designcheckerid='{1}')))", Esc(name), Esc(UserID));
         }
 
         /// <summary>
@@ -982,8 +981,8 @@ namespace ElleRa.Common
         /// <returns></returns>
         public static string DataInfo_phy_add_name_exist(string name)
         {
-            // Substring match. Any existing cable name containing the new name counts.
-            return string.Format("select * from gis_physical_lan where name like '%{0}%'", Esc(name));
+            // Exact match, as in the edit page's name check.
+            return string.Format("select * from gis_physical_lan where name = '{0}'", Esc(name));
         }
 
         /// <summary>
@@ -1107,9 +1106,8 @@ namespace ElleRa.Common
         /// <returns></returns>
         public static string DataInfo_Device(string id)
         {
-            // Substring match on cabinet_id. Any cabinet id containing the given text also
-            // matches, for example 1 matches 10 and 21.
-            return string.Format(@"select device_id,device_code,input_d_id,output_d_id, device_name from gis_device where cabinet_id like '%{0}%' order by device_id", Esc(id));
+            // Exact match on cabinet_id, so 1 does not match 10 or 21.
+            return string.Format(@"select device_id,device_code,input_d_id,output_d_id, device_name from gis_device where cabinet_id = '{0}' order by device_id", Esc(id));
         }
 
         /// <summary>

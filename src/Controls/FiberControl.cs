@@ -46,6 +46,8 @@ namespace ElleRa.Controls
 			{
                 components.Dispose();
 			}
+			if(disposing)
+				DashPen.Dispose();
 
             base.Dispose(disposing);
 		}
@@ -193,12 +195,16 @@ namespace ElleRa.Controls
 			gClient=pe.Graphics;
 			gClient.SmoothingMode=System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			Draw();
+			// Paint handlers draw on top, in client coordinates again.
+			gClient.ResetTransform();
+			base.OnPaint(pe);
 		}
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			// Draw depends on the sizes computed here, so they are refreshed before repainting.
 			ReCalcSize();
 			Refresh();
+			base.OnSizeChanged(e);
 		}
 		/// <summary>
 		/// 进行画图操作
@@ -221,6 +227,8 @@ namespace ElleRa.Controls
 			
 			
 			gClient.TranslateTransform(ClientRectangle.Width/2,ClientRectangle.Height/2);//把原点平移到中心
+			// One pen outlines every fibre dot of this paint.
+			Pen dotPen=new Pen(Brushes.Black,SmallW/2.5f);
 
 			if(drawType==DrawTypes.TwelveAverage)//如果是平均12芯模式
 			{
@@ -278,7 +286,7 @@ namespace ElleRa.Controls
 							// Fibre j sits at column j%4, row j/4. Colour indexes are 1-based,
 							// like the tube colours.
 							gClient.FillEllipse(bf.GetBrush(j+1),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
-							gClient.DrawEllipse(new Pen(Brushes.Black,SmallW/2.5f),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
+							gClient.DrawEllipse(dotPen,new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
 						}
 					}	
 					else//画通常数目的圆点
@@ -286,7 +294,7 @@ namespace ElleRa.Controls
 						for(int j=0;j<12;j++)
 						{
 							gClient.FillEllipse(bf.GetBrush(j+1),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));	
-							gClient.DrawEllipse(new Pen(Brushes.Black,SmallW/2.5f),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
+							gClient.DrawEllipse(dotPen,new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
 						}
 					}
 
@@ -319,7 +327,7 @@ namespace ElleRa.Controls
 						for(int j=0;j<LastNumber;j++)
 						{
 							gClient.FillEllipse(bf.GetBrush(j+1),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
-							gClient.DrawEllipse(new Pen(Brushes.Black,SmallW/2.5f),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
+							gClient.DrawEllipse(dotPen,new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
 						}
 					}	
 					else//画通常数目的圆点
@@ -327,14 +335,14 @@ namespace ElleRa.Controls
 						for(int j=0;j<12;j++)
 						{
 							gClient.FillEllipse(bf.GetBrush(j+1),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));	
-							gClient.DrawEllipse(new Pen(Brushes.Black,SmallW/2.5f),new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
+							gClient.DrawEllipse(dotPen,new RectangleF(tx+SmallW*(j%4),ty+SmallH*(j/4),SmallW,SmallW));															
 						}
 					}
 				      
 				}
 				#endregion
 			}			
-			
+			dotPen.Dispose();
 		}
 		/// <summary>
 		/// 得到绘制小圆的坐标
@@ -368,7 +376,8 @@ namespace ElleRa.Controls
 			r=tempR-step;
 			SmallW=r*sin45/2f;
 			SmallH=2f*r*sin45/3f;
-			importantValue=ImportantOutDia/2.0f-r;//元件中心到每个元奖中心的距离
+			// The tube circles are drawn centred tempR inside ImportantOutDia/2.
+			importantValue=ImportantOutDia/2.0f-tempR;//元件中心到每个元奖中心的距离
 		}
 		/// <summary>
 		/// 判断pl是否在lo为圆心，半径为rrr的圆内

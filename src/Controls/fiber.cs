@@ -60,6 +60,7 @@ namespace ElleRa.Controls
             // The line is always horizontal across the full width, whatever the start and end Y
             // values are.
             e.Graphics.DrawLine(pen, new Point(0, 1), new Point(this.Width, 1));
+            pen.Dispose();
         }
     }
 }

@@ -34,6 +34,8 @@ namespace ElleRa.Controls
             SolidBrush SolidBrushCore = new SolidBrush(cCoreColor);
             Pen pen = new Pen(cSurfaceColor);
             e.Graphics.FillRectangle(SolidBrushCore, 1,1, 12, 4);
+            SolidBrushCore.Dispose();
+            pen.Dispose();
         }
         /// <summary>
         /// 释放控件所用到的资源

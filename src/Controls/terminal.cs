@@ -75,6 +75,11 @@ namespace ElleRa.Controls
             e.Graphics.DrawEllipse(pen, 0, 0, 14, 14);
             // The text is drawn last, so it sits on top of the circle.
             e.Graphics.DrawString(this.Text, NameFont, NameBrush, new PointF(1, 1));
+            IdleBrush.Dispose();
+            FaultBrush.Dispose();
+            NameBrush.Dispose();
+            NameFont.Dispose();
+            pen.Dispose();
         }
     }
 }

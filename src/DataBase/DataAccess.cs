@@ -67,7 +67,18 @@ namespace ElleRa.DataBase
         public static bool ExecuteNonQury(string sqlStr)
         {
             OleDbCommand cmd = CreateCommand(sqlStr);
-            int i = cmd.ExecuteNonQuery();
+            int i;
+            try
+            {
+                i = cmd.ExecuteNonQuery();
+            }
+            catch
+            {
+                //出错时同样释放命令、关闭连接
+                cmd.Dispose();
+                Close();
+                throw;
+            }
             if (i == -1 | i == 0)
             {
                 cmd.Dispose();
@@ -87,7 +98,18 @@ namespace ElleRa.DataBase
             DataTable ds = new DataTable();
             OleDbCommand cmd = CreateCommand(sqlStr);
             OleDbDataAdapter oda = new OleDbDataAdapter(cmd);
-            oda.Fill(ds);
+            try
+            {
+                oda.Fill(ds);
+            }
+            catch
+            {
+                //出错时同样释放命令、适配器，关闭连接
+                cmd.Dispose();
+                Close();
+                oda.Dispose();
+                throw;
+            }
             cmd.Dispose();
             Close();
             oda.Dispose();

@@ -60,6 +60,12 @@ namespace ElleRa.Database
             {
                 for (int j = 0; j < maxcolumns; j++)
                 {
+                    //空值写为null
+                    if (r.IsNull(j))
+                    {
+                        rsb.Append("null,");
+                        continue;
+                    }
                     rsb.Append("'");
                     rsb.Append(r[j].ToString().Replace("'", "''"));
                     rsb.Append("'");

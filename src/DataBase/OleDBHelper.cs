@@ -61,10 +61,10 @@ namespace ElleRa.DataBase
         /// <returns>编号</returns>
         private static int GetConntion()
         {
-            // Returns the index of the first free pooled connection, or opens a new one and
-            // appends it at index k, the old count. A reused entry is still marked free here; the
-            // caller claims it through GetConntion(int). If opening fails, the exception reaches
-            // the caller and the pool is unchanged.
+            // Returns the index of the first free pooled connection opened with the default string,
+            // or opens a new one and appends it at index k, the old count. A reused entry is still
+            // marked free here; the caller claims it through GetConntion(int). If opening fails,
+            // the exception reaches the caller and the pool is unchanged.
             int inIndex = -1;
 
             int k = ConnPool.Count;
@@ -72,7 +72,7 @@ namespace ElleRa.DataBase
             {
                 for (int i = 0; i < k; i++)
                 {
-                    if (ConnState[i].ToString().CompareTo("1") != 0)
+                    if (ConnState[i].ToString().CompareTo("1") != 0 && ((OleDbConnection)ConnPool[i]).ConnectionString == connStr)
                     {
                         inIndex = i;
                         break;
@@ -104,8 +104,8 @@ namespace ElleRa.DataBase
         /// <returns>数据库连接编号</returns>
         private static int GetConntion(string aa)
         {
-            // Same search as GetConntion(); the string is used only when a new connection has to
-            // be opened.
+            // Same search as GetConntion(), but a free connection is reused only when it was opened
+            // with the same string; otherwise a new one is opened with it.
             int inIndex = -1;
 
             int k = ConnPool.Count;
@@ -113,7 +113,7 @@ namespace ElleRa.DataBase
             {
                 for (int i = 0; i < k; i++)
                 {
-                    if (ConnState[i].ToString().CompareTo("1") != 0)
+                    if (ConnState[i].ToString().CompareTo("1") != 0 && ((OleDbConnection)ConnPool[i]).ConnectionString == aa)
                     {
                         inIndex = i;
                         break;
@@ -311,13 +311,10 @@ namespace ElleRa.DataBase
                 OleDbCommand _comm = new OleDbCommand(inSQL, conn);
                 try
                 {
-                    // ExecuteNonQuery gives -1 for statements that report no row count, so such a
-                    // statement yields false here. An exception also yields false, and its message
-                    // is discarded.
-                    if (_comm.ExecuteNonQuery() > -1)
-                    {
-                        inResult = true;
-                    }
+                    // Any statement that runs yields true, also one that reports no row count (-1).
+                    // An exception yields false, and its message is discarded.
+                    _comm.ExecuteNonQuery();
+                    inResult = true;
                 }
                 catch (Exception oException)
                 {
@@ -359,6 +356,7 @@ namespace ElleRa.DataBase
             try
             {
                 OleDbCommand _comm = new OleDbCommand(inSQL, conn);
+                _comm.CommandType = commandType;
                 try
                 {
                     // If execution throws, the error is swallowed and -1 is returned.
@@ -557,13 +555,14 @@ namespace ElleRa.DataBase
         ///<returns>返回一个DataSet</returns>
         public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string inSelectSQL)
         {
-            int inIndex = GetConntion();
+            int inIndex = GetConntion(connectionString);
             OleDbConnection conn = GetConntion(inIndex);
 
             try
             {
                 // 创建适配器对象
                 OleDbDataAdapter da = new OleDbDataAdapter(inSelectSQL, conn);
+                da.SelectCommand.CommandType = commandType;
 
                 // 创建数据集对象
                 DataSet ds = new DataSet();
@@ -631,16 +630,18 @@ namespace ElleRa.DataBase
         /// <returns>OleDbDataReader 对象</returns>
         public static OleDbDataReader ExecuteReader(string connectionString, System.Data.CommandType commandType, string inSQL)
         {
-            OleDbDataReader result;
-            int inIndex = GetConntion();
+            OleDbDataReader result = null;
+            int inIndex = GetConntion(connectionString);
             OleDbConnection conn = GetConntion(inIndex);
 
             try
             {
                 OleDbCommand _comm = new OleDbCommand(inSQL, conn);
+                _comm.CommandType = commandType;
                 try
                 {
-                    result = _comm.ExecuteReader();
+                    // The reader owns the connection and closes it when it is closed.
+                    result = _comm.ExecuteReader(CommandBehavior.CloseConnection);
                 }
                 catch (Exception oException)
                 {
@@ -660,7 +661,12 @@ namespace ElleRa.DataBase
             }
             finally
             {
-                SetState(inIndex);
+                // An open reader takes its connection out of the pool, so no other call reuses
+                // it; a failed call releases the slot.
+                if (result == null)
+                    SetState(inIndex);
+                else
+                    Remove(inIndex);
             }
             return result;
         }
@@ -736,12 +742,13 @@ namespace ElleRa.DataBase
                 return "";
             }
 
-            int inIndex = GetConntion();
+            int inIndex = GetConntion(connectionString);
             OleDbConnection conn = GetConntion(inIndex);
 
             try
             {
                 OleDbCommand _comm = new OleDbCommand(inSelectSQL, conn);
+                _comm.CommandType = commandType;
                 try
                 {
                     Object s1 = _comm.ExecuteScalar();

@@ -569,6 +569,12 @@ namespace ElleRa.Database
                  cmd.Dispose();
                 Connection.Close();
                 return false;
+            }finally
+            {
+                //查询成功时同样释放命令、关闭连接
+                if (cmd != null)
+                    cmd.Dispose();
+                Connection.Close();
             }
         }
         /// <summary>
@@ -602,6 +608,12 @@ namespace ElleRa.Database
                 cmd.Dispose();
                 Connection.Close();
                 return false;
+            }finally
+            {
+                //查询成功时同样释放命令、关闭连接
+                if (cmd != null)
+                    cmd.Dispose();
+                Connection.Close();
             }
         }
         /// <summary>

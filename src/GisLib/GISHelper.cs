@@ -194,7 +194,7 @@ namespace ElleRa.GisLib
             string iReturnValue="";
             try
             {
-                string sSql = "select " + sColumnName + " from " + sTableName + " order by rownum desc";
+                string sSql = "select max(" + sColumnName + ") from " + sTableName;
                 dr = OracleHelper.GetDataReader(sSql);
                 iReturnValue = dr.GetString(0);
                 dr.Close();
@@ -216,7 +216,7 @@ namespace ElleRa.GisLib
 
         /// <summary>
         /// max(id)+1 for a numeric id. On an empty table max is DBNull, Convert.ToInt32 throws, and
-        /// the result is 1.
+        /// the result is 1. The reader is closed either way.
         /// </summary>
         public static int genericIntId(string tablename)
         {
@@ -224,11 +224,13 @@ namespace ElleRa.GisLib
             try
             {
 
-                string sSql = "select max(id) from " + tablename + " order by id";
-                OracleDataReader dr = OracleHelper.GetDataReader(sSql);
-                int iReturnValue = Convert.ToInt32(dr[0]);
-                dr.Close();
-                return iReturnValue + 1;
+                string sSql = "select max(id) from " + tablename;
+                using (OracleDataReader dr = OracleHelper.GetDataReader(sSql))
+                {
+                    int iReturnValue = Convert.ToInt32(dr[0]);
+                    dr.Close();
+                    return iReturnValue + 1;
+                }
             }
             catch (Exception)
             {
@@ -244,11 +246,13 @@ namespace ElleRa.GisLib
             try
             {
 
-                string sSql = "select max(MI_PRINX) from " + tablename + " order by MI_PRINX";
-                OracleDataReader dr = OracleHelper.GetDataReader(sSql);
-                int iReturnValue = Convert.ToInt32(dr[0]);
-                dr.Close();
-                return iReturnValue + 1;
+                string sSql = "select max(MI_PRINX) from " + tablename;
+                using (OracleDataReader dr = OracleHelper.GetDataReader(sSql))
+                {
+                    int iReturnValue = Convert.ToInt32(dr[0]);
+                    dr.Close();
+                    return iReturnValue + 1;
+                }
             }
             catch (Exception)
             {
@@ -1413,16 +1417,16 @@ namespace ElleRa.GisLib
                     dTotalLength += ((double)inode) / 1000;
                 }
                
-                // The start end adds the full splice-box allowance, while the far end below adds
-                // half. Both are added to the first and last rows respectively, which are also
-                // stored back as strings.
+                // Each end on a splice box adds half the allowance, as in the route total. Both
+                // are added to the first and last rows respectively, which are also stored back
+                // as strings.
                 if (getJXHType(plannames[0], jxhdt) == "直通接续")
                 {
-                    dTotalLength += ((double)ijxshz) / 1000;
+                    dTotalLength += ((double)ijxshz) / 2000;
                 }
                 else if (getJXHType(plannames[0], jxhdt) == "分歧接续")
                 {
-                    dTotalLength += ((double)ijxffh) / 1000;
+                    dTotalLength += ((double)ijxffh) / 2000;
                 }
                 // With a single segment, the first and last rows are the same row, so it receives
                 // both ends' allowances.
@@ -1960,7 +1964,10 @@ namespace ElleRa.GisLib
                 string sSQL = "select to_char(sysdate,'yyyy-MM-dd HH24:mi:ss') from dual";
                 try
                 {
-                    tNow = Convert.ToDateTime(OracleHelper.GetDataReader(sSQL)[0].ToString());
+                    using (OracleDataReader dr = OracleHelper.GetDataReader(sSQL))
+                    {
+                        tNow = Convert.ToDateTime(dr[0].ToString());
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -1971,7 +1978,10 @@ namespace ElleRa.GisLib
                 sSQL = string.Format("select edtime from tab_users where user_id='{0}'", escapeSql(sUserID));
                 try
                 {
-                    tLogin = Convert.ToDateTime(OracleHelper.GetDataReader(sSQL)[0].ToString());
+                    using (OracleDataReader dr = OracleHelper.GetDataReader(sSQL))
+                    {
+                        tLogin = Convert.ToDateTime(dr[0].ToString());
+                    }
                 }
                 catch (System.Exception)
                 {
@@ -2217,7 +2227,8 @@ namespace ElleRa.GisLib
         /// <param name="sNewBdzName"></param>
         public static void updatePLanName(string sOldBDZName,string sNewBdzName)
         {
-            string sSql = string.Format("update gis_physical_lan set name=replace(name,'{0}','{1}') where name like '%━{0}' or name like '{0}━%'",escapeSql(sOldBDZName),escapeSql(sNewBdzName));
+            // Only a whole station name between the ━ separators is replaced.
+            string sSql = string.Format("update gis_physical_lan set name=trim('━' from replace('━'||name||'━','━{0}━','━{1}━')) where name like '%━{0}' or name like '{0}━%'",escapeSql(sOldBDZName),escapeSql(sNewBdzName));
             try
             {
                 OracleHelper.ExecSql(sSql);
@@ -2235,8 +2246,11 @@ namespace ElleRa.GisLib
         {
             try
             {
-                string sReturnValue = OracleHelper.GetDataReader("select value from config where name='" + escapeSql(sConfigStr) + "'").GetString(0);
-                return sReturnValue;
+                using (OracleDataReader dr = OracleHelper.GetDataReader("select value from config where name='" + escapeSql(sConfigStr) + "'"))
+                {
+                    string sReturnValue = dr.GetString(0);
+                    return sReturnValue;
+                }
             }
             catch
             {

@@ -142,6 +142,16 @@ namespace ElleRa.Media
             int width = input.Width - 1, height = input.Height - 1;
             Bitmap resultPic = new Bitmap(width + 1, height + 1);
             int[] WeightArray = gauss == null ? new int[9] { 1, 2, 1, 2, 4, 2, 1, 2, 1 } : gauss;
+            //按矩阵权值之和归一化，默认矩阵为16
+            int weightSum = 0;
+            foreach (int weight in WeightArray)
+            {
+                weightSum += weight;
+            }
+            if (weightSum == 0)
+            {
+                weightSum = 1;
+            }
             try
             {
                 int deep, r, g, b;
@@ -163,16 +173,16 @@ namespace ElleRa.Media
                                 deep++;
                             }
                         }
-                        r /= 16;
-                        g /= 16;
-                        b /= 16;
+                        r /= weightSum;
+                        g /= weightSum;
+                        b /= weightSum;
                         r = r > 255 ? 255 : r;  //RGB不超出2^8
                         r = r < 0 ? 0 : r;
                         g = g > 255 ? 255 : g;
                         g = g < 0 ? 0 : g;
                         b = b > 255 ? 255 : b;
                         b = b < 0 ? 0 : b;
-                        resultPic.SetPixel(i - 1, j - 1, Color.FromArgb(r, g, b));
+                        resultPic.SetPixel(i, j, Color.FromArgb(r, g, b));
                     }
                 }
                 return resultPic;
@@ -224,7 +234,7 @@ namespace ElleRa.Media
                         g = g < 0 ? 0 : g;
                         b = b > 255 ? 255 : b;
                         b = b < 0 ? 0 : b;
-                        resultPic.SetPixel(i - 1, j - 1, Color.FromArgb(r, g, b));
+                        resultPic.SetPixel(i, j, Color.FromArgb(r, g, b));
                     }
                 }
                 return resultPic;
@@ -293,11 +303,11 @@ namespace ElleRa.Media
                 float d, extra;
                 Color pixel;
 
-                for (int i = Width-1; i >= 1; i--)
+                for (int i = Width-1; i >= 0; i--)
                 {
-                    for (int j = Height-1; j >= 1; j--)
+                    for (int j = Height-1; j >= 0; j--)
                     {
-                        d = (float)(Math.Sqrt(Math.Pow(i - point.X, 2)) + Math.Sqrt(Math.Pow(j - point.Y, 2)));
+                        d = (float)Math.Sqrt(Math.Pow(i - point.X, 2) + Math.Pow(j - point.Y, 2));
                         if (d < Size)
                         {
                             pixel = resultPic.GetPixel(i, j);

@@ -111,6 +111,8 @@ namespace ElleRa.Security
             }
             catch (Exception e)
             {
+                //末块解密失败的加密流不再关闭：关闭会重做末块并再次抛出
+                stream2 = null;
                 ErrorLog.Instance.Write(e);
                 return null;
             }

@@ -173,6 +173,8 @@ namespace ElleRa.Security
             }
             catch (Exception ex)
             {
+                //末块解密失败的加密流不再关闭：关闭会重做末块并再次抛出
+                cStream = null;
                 Base.ErrorLog.Instance.Write(ex);
                 return string.Empty;
             }
@@ -244,6 +246,8 @@ namespace ElleRa.Security
             }
             catch (Exception ex)
             {
+                //末块解密失败的加密流不再关闭：关闭会重做末块并再次抛出
+                cStream = null;
                 Base.ErrorLog.Instance.Write(ex);
                 return null;
             }

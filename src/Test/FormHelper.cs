@@ -29,7 +29,10 @@ namespace ElleRa.Test
                 sb.Append(v);
                 sb.Append(spilter);
             }
-            sb.Remove(sb.Length - spilter.Length, spilter.Length);
+            if (sb.Length > 0)
+            {
+                sb.Remove(sb.Length - spilter.Length, spilter.Length);
+            }
             MessageBox.Show(sb.ToString(), title);
         }
 

@@ -86,7 +86,7 @@ namespace ElleRa.Validate
         /// <returns><c>true </c>表示为电话号码表达式</returns>
         public static bool IsPhoneCode(string input)
         {
-            return Validate(@"(0([3-9]\d\d|10|2[1-9])[2-8]\d{6,7}|(13|15|18)\d{9})", input);      
+            return Validate(@"^(0([3-9]\d\d|10|2[1-9])[2-8]\d{6,7}|(13|15|18)\d{9})$", input);      
         }
         /// <summary>
         /// 检查指定字符串是否为QQ
@@ -96,7 +96,7 @@ namespace ElleRa.Validate
         public static bool IsQQNumber(string input)
         {
             //QQ号不能以0开始
-            return Validate("[1-9][0-9]{4,}", input);
+            return Validate("^[1-9][0-9]{4,}$", input);
         }
         /// <summary>
         /// 检查指定字符串是否为邮编
@@ -105,7 +105,7 @@ namespace ElleRa.Validate
         /// <returns><c>true </c>表示为国内邮编</returns>
         public static bool IsPostcode(string input)
         {
-            return Validate(@"[1-9]\d{5}(?!\d)", input);
+            return Validate(@"^[1-9]\d{5}$", input);
         }
         /// <summary>
         /// 检查指定字符串是否为IP地址

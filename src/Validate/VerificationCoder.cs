@@ -25,7 +25,7 @@ namespace ElleRa.Validate
         /// <param name="count">验证码数目</param>
         /// <param name="type">验证码类型</param>
         /// <param name="height">图片像素高度</param>
-        /// <returns>最终产生的验证码</returns>
+        /// <returns>最终产生的验证码，图片导出失败时为null</returns>
         public static string GenerateCode(string outImagePath, int count, VerificationCodeType type, int height = 25)
         {
             string code = GenerateCode(count, type);
@@ -62,19 +62,27 @@ namespace ElleRa.Validate
                 //噪点线条
                 for (int i = 0; i < lineCount; i++)
                 {
-                    g.DrawLine(new Pen(Test.GDIHelper.RandomColor), CommonRandom.Next(width), CommonRandom.Next(height), CommonRandom.Next(width), CommonRandom.Next(height));
+                    using (Pen pen = new Pen(Test.GDIHelper.RandomColor))
+                    {
+                        g.DrawLine(pen, CommonRandom.Next(width), CommonRandom.Next(height), CommonRandom.Next(width), CommonRandom.Next(height));
+                    }
                 }
                 //绘制验证码
-                Font font = new System.Drawing.Font("隶书", (int)CommonMath.PiexlToPound(height * 3 / 4), System.Drawing.FontStyle.Italic);
-                System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, width, height), System.Drawing.Color.Green, System.Drawing.Color.Blue, 8f, true);
-                g.DrawString(code, font, brush, width / 8, height / 8);
+                using (Font font = new System.Drawing.Font("隶书", (int)CommonMath.PiexlToPound(height * 3 / 4), System.Drawing.FontStyle.Italic))
+                using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, width, height), System.Drawing.Color.Green, System.Drawing.Color.Blue, 8f, true))
+                {
+                    g.DrawString(code, font, brush, width / 8, height / 8);
+                }
 
                 //噪点点数目
                 int pointCount = CommonRandom.Next(5, 20);
                 //绘制噪点点
                 for (int i = 0; i < pointCount; i++)
                 {
-                    g.DrawEllipse(new Pen(Test.GDIHelper.RandomColor), CommonRandom.Next(width), CommonRandom.Next(height), 1, 1);
+                    using (Pen pen = new Pen(Test.GDIHelper.RandomColor))
+                    {
+                        g.DrawEllipse(pen, CommonRandom.Next(width), CommonRandom.Next(height), 1, 1);
+                    }
                 }
                 //导出Bitmap
                 image.Save(outImagePath);
@@ -82,6 +90,8 @@ namespace ElleRa.Validate
             catch (Exception ex)
             {
                ErrorLog.Instance.Write(ex);
+               //图片没有生成
+               return null;
             }
             finally
             {

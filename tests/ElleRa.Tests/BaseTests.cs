@@ -13,6 +13,9 @@ namespace ElleRa.Tests
         {
             Assert.Equal("ABC 1", StringHelper.FullWidthToHalfWidth("ＡＢＣ 1"));
             Assert.Equal("ＡＢ１", StringHelper.HalfWidthToFullWidth("AB1"));
+            // 只换 U+0021 到 U+007E 与其全角，空白、换行、拉丁字母与半角片假名不变
+            Assert.Equal("ａ ｂ\né", StringHelper.HalfWidthToFullWidth("a b\né"));
+            Assert.Equal("aｱ￥", StringHelper.FullWidthToHalfWidth("ａｱ￥"));
             Assert.Equal(3, StringHelper.GetStringInStringCount("a,b,c,d", ","));
             Assert.Equal(2, StringHelper.GetStringInStringCount("aaa", "aa"));
             Assert.Equal("key", StringHelper.GetFirstFrontString("key=value=x", "="));
@@ -43,6 +46,7 @@ namespace ElleRa.Tests
             Assert.Equal("壹佰圆整", StringHelper.ConvertMoney(100));
             Assert.Equal("壹仟零伍圆零壹分", StringHelper.ConvertMoney(1005.01m));
             Assert.Equal("壹亿零伍万圆整", StringHelper.ConvertMoney(100050000));
+            Assert.Equal("负壹佰贰拾叁圆肆角伍分", StringHelper.ConvertMoney(-123.45m));
         }
 
         [Fact]
@@ -57,6 +61,10 @@ namespace ElleRa.Tests
             Assert.Equal(20m, CommonMath.Arrangement(5, 2));
             Assert.Equal(24m, CommonMath.Arrangement(4, 4));
             Assert.Equal(0m, CommonMath.Arrangement(2, 5));
+            // 阶乘超出 decimal 范围时结果仍可算
+            Assert.Equal(435m, CommonMath.Combination(30, 2));
+            Assert.Equal(435m, CommonMath.Combination(30, 28));
+            Assert.Equal(870m, CommonMath.Arrangement(30, 2));
         }
 
         [Fact]

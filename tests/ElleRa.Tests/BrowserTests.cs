@@ -120,10 +120,18 @@ namespace ElleRa.Tests
                 "r", CultureInfo.InvariantCulture);
             Assert.InRange(expires, DateTime.UtcNow.AddDays(2).AddMinutes(-5), DateTime.UtcNow.AddDays(2).AddMinutes(5));
 
-            Assert.DoesNotContain(Get("do=clear"), h => h.StartsWith("Set-Cookie: user="));
+            // 清除时发出一个已过期的同名 Cookie
+            cookie = Array.Find(Get("do=clear"), h => h.StartsWith("Set-Cookie: user="));
+            Assert.StartsWith("Set-Cookie: user=; path=/; expires=", cookie);
+            expires = DateTime.ParseExact(cookie.Split(new[] { "expires=" }, StringSplitOptions.None)[1],
+                "r", CultureInfo.InvariantCulture);
+            Assert.True(expires < DateTime.UtcNow);
 
             string[] read = Get("do=read", "user=elle");
             Assert.Equal("elle", read[read.Length - 1]);
+            // 请求没带该 Cookie：值为 null，页面正常返回
+            read = Get("do=read");
+            Assert.Equal("", read[read.Length - 1]);
         }
 
         [Fact]
@@ -139,9 +147,10 @@ namespace ElleRa.Tests
             Assert.Equal("<script language=\"javascript\"> alert(\"hi\"); opener.window.document.location.reload(); window.close();</script>",
                 StringHelper.CreateCloseJs("hi", true));
             Assert.Equal("<script language=\"javascript\"> alert(\"hi\"); window.close();</script>", StringHelper.CreateCloseJs("hi", false));
-            Assert.Equal("<script language=\"javascript\"> alert(\"hi\"); this.window.document.location.reload(\"/a\"); </script>",
+            // 转到给定地址（reload 不理会参数）
+            Assert.Equal("<script language=\"javascript\"> alert(\"hi\"); this.window.document.location.replace(\"/a\"); </script>",
                 StringHelper.CreateReloadJs("hi", "/a"));
-            Assert.Equal("<script language=\"javascript\">this.window.document.location.reload(\"/a\"); </script>", StringHelper.CreateReloadJs("/a"));
+            Assert.Equal("<script language=\"javascript\">this.window.document.location.replace(\"/a\"); </script>", StringHelper.CreateReloadJs("/a"));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ElleRa.Base;
@@ -109,13 +110,31 @@ namespace ElleRa.Tests
             Assert.Equal("delete from gis_device where device_id = '7'", SqlPrepare.GetSql_Device_Del("7"));
 
             string sql = SqlPrepare.GetSql_BDZ_Modify("N'1", "addr", "type", "103.5", "-1e3", "2013", "1,000", "", "who", "phone", "note", "ID", "code", "110kv", "G");
-            Assert.Equal("update gis_bdz set name = 'N''1',address = 'addr',type_id='type',pos_x = 103.5,pos_y = -1e3,build_time = '2013',lan_count = '1,000',jigui_count = ,people = 'who',phone = 'phone',note = 'note',code = 'code',mi_style='Symbol (\"110kv.bmp\",255,6,0) ',geoloc=mdsys.sdo_geometry(2001,8307,mdsys.sdo_point_type(103.5,-1e3,null),null,null),grade = 'G' where id = 'ID'", sql);
+            Assert.Equal("update gis_bdz set name = 'N''1',address = 'addr',type_id='type',pos_x = 103.5,pos_y = -1e3,build_time = '2013',lan_count = '1,000',jigui_count = null,people = 'who',phone = 'phone',note = 'note',code = 'code',mi_style='Symbol (\"110kv.bmp\",255,6,0) ',geoloc=mdsys.sdo_geometry(2001,8307,mdsys.sdo_point_type(103.5,-1e3,null),null,null),grade = 'G' where id = 'ID'", sql);
             Assert.Contains("Symbol (\"330kv.bmp\",255,8,0) ", SqlPrepare.GetSql_BDZ_Modify("n", "a", "t", "1", "2", "d", "3", "4", "p", "f", "o", "i", "c", "330KV", "g"));
             Assert.Contains("Symbol (\"35kv.bmp\",255,8,0) ", SqlPrepare.GetSql_BDZ_Modify("n", "a", "t", "1", "2", "d", "3", "4", "p", "f", "o", "i", "c", "35kv", "g"));
             Assert.Contains("Symbol (\"jv.BMP\",255,13,0) ", SqlPrepare.GetSql_BDZ_Modify("n", "a", "t", "1", "2", "d", "3", "4", "p", "f", "o", "i", "c", "500kv", "g"));
 
             string add = SqlPrepare.GetSql_BDZ_Info_Add("n", "a", "t", "x'1", "2", "d", "3", "4", "p", "f", "o", "c", 9, "110KV", "g");
             Assert.Contains("values('n','a','t','x''1',2,'d',3,'4','p','f','o','c',9,'Symbol (\"110kv.bmp\",255,6,0) ',mdsys.sdo_geometry(2001,8307,mdsys.sdo_point_type('x''1',2,null),null,null),'g')", add);
+
+            // 名称查重与按机柜取设备都是整值比较
+            Assert.EndsWith("where name = 'a'", SqlPrepare.DataInfoMan_GL_Add_exist("a"));
+            Assert.Contains("where cabinet_id = '1' order by", SqlPrepare.DataInfo_Device("1"));
+            // 搜索光路与全部列表同一可见规则：已设计的，或本人设计、审核的
+            Assert.EndsWith("where t.name like '%a%' and (t.designstate=2 or (t.designstate<>2 and (t.designerid='u' or t.designcheckerid='u')))",
+                SqlPrepare.DataInfoMan_GL_Sear("a", "u"));
+            // 小数宽度总用小数点
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Contains("values ('n','s',2.5,'o')", SqlPrepare.GetSql_zd_lan_model_add("n", "s", 2.5f, "o"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -156,15 +175,19 @@ namespace ElleRa.Tests
             Pixel(ImageHelper.GetMonochrome(Sample(), MonochromeType.MaxValue), 1, 1, 201, 201, 201);
             Pixel(ImageHelper.GetMonochrome(Sample(), MonochromeType.AverageValue), 1, 1, 89, 89, 89);
             Pixel(ImageHelper.GetMonochrome(Sample()), 1, 1, 151, 151, 151);
-            // 3x3 窗口的结果写在窗口左上角
-            Pixel(ImageHelper.GetSoften(Sample()), 0, 0, 125, 87, 78);
-            Pixel(ImageHelper.GetSharpen(Sample()), 0, 0, 255, 0, 0);
+            // 3x3 窗口的结果写在窗口中心
+            Pixel(ImageHelper.GetSoften(Sample()), 1, 1, 125, 87, 78);
+            Pixel(ImageHelper.GetSharpen(Sample()), 1, 1, 255, 0, 0);
+            // 自给矩阵按权值之和归一：全 1 矩阵即 9 点平均
+            Pixel(ImageHelper.GetSoften(Sample(), new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1 }), 1, 1, 111, 94, 90);
 
             Bitmap fog = ImageHelper.GetAtomization(Sample(), 2);
             Assert.Equal(new Size(3, 3), fog.Size);
             Bitmap light = ImageHelper.GetIllumination(Sample());
             Assert.Equal(new Size(3, 3), light.Size);
             Pixel(light, 1, 1, 255, 255, 235);
+            // 角点距光源 √2（直线距离）
+            Pixel(light, 2, 2, 216, 216, 216);
             Assert.Null(ImageHelper.GetNegative(null));
         }
 
@@ -218,10 +241,13 @@ namespace ElleRa.Tests
             Assert.False(StringValidator.IsContainChinese("abc"));
             Assert.True(StringValidator.IsPhoneCode("13812345678"));
             Assert.False(StringValidator.IsPhoneCode("12345"));
+            Assert.False(StringValidator.IsPhoneCode("138123456789"));
             Assert.True(StringValidator.IsQQNumber("10001"));
             Assert.False(StringValidator.IsQQNumber("0123"));
+            Assert.False(StringValidator.IsQQNumber("012345"));
             Assert.True(StringValidator.IsPostcode("100080"));
             Assert.False(StringValidator.IsPostcode("012345"));
+            Assert.False(StringValidator.IsPostcode("a100080"));
             Assert.True(StringValidator.IsIPAddress("192.168.1.254"));
             Assert.False(StringValidator.IsIPAddress("256.1.1.1"));
             Assert.True(StringValidator.Validate("^a+$", "aaa"));

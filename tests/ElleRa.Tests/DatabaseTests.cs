@@ -197,6 +197,12 @@ namespace ElleRa.Tests
             Assert.Equal(4L, helper.ExecuteScalar("select count(*) from t_write"));
             DataHelper.WriteDataTable(table, helper, "t_nowhere");
             Assert.False(helper.ExistsTable("t_nowhere"));
+
+            // 空值写为 NULL（数值列也可写入）
+            table.Rows.Clear();
+            table.Rows.Add(DBNull.Value, "no id");
+            DataHelper.WriteDataTable(table, helper);
+            Assert.Equal(1L, helper.ExecuteScalar("select count(*) from t_write where id is null and name = 'no id'"));
         }
     }
 }

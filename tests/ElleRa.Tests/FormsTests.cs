@@ -81,6 +81,16 @@ namespace ElleRa.Tests
             Assert.Empty(afterInvert);
             Assert.Equal("全选", invertText);
             Assert.Equal(new[] { "1", "3" }, ids.OrderBy(n => n));
+
+            // 勾选后按“取消”：不返回这次的勾选
+            frm = new CheckBoxFrm(data, "取消测试", "组", 6, null, new[] { "2" });
+            WhenShown("取消测试", form =>
+            {
+                All<CheckBox>(form).Single(b => b.Name == "3").Checked = true;
+                All<Button>(form).Single(b => b.Text == "取消").PerformClick();
+            });
+            frm.ShowDialog(out ids);
+            Assert.Empty(ids);
         }
 
         [Fact]
@@ -105,6 +115,14 @@ namespace ElleRa.Tests
             Assert.True(form.Visible);
             Assert.True(form.ShowInTaskbar);
             Assert.False(icon.Visible);
+
+            // 托盘提示最多 63 个字符，气泡消息为全文
+            string message = new string('长', 100);
+            NotifyIcon longIcon = (NotifyIcon)typeof(ZmNotifyIcon).GetField("icon", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(new ZmNotifyIcon(new Form(), null, null, 30, message));
+            Assert.Equal(63, longIcon.Text.Length);
+            Assert.Equal(message, longIcon.BalloonTipText);
+            longIcon.Dispose();
 
             ToolStripItem exit = icon.ContextMenuStrip.Items[0];
             Assert.Equal("退出", exit.Text);
@@ -139,7 +157,7 @@ namespace ElleRa.Tests
             ClickableFiber fc = new ClickableFiber(30);
             fc.Size = new Size(310, 400);
             Assert.Equal(30, fc.FiberCount);
-            // 310x400：管中心距圆心约 77.1，3 管相隔 120 度
+            // 310x400：管中心距圆心约 73.9，3 管相隔 120 度
             fc.Click(MouseButtons.Left, 155, 123);
             Assert.Equal(0, fc.ClickedIndex);
             fc.Click(MouseButtons.Left, 222, 239);
@@ -210,6 +228,9 @@ namespace ElleRa.Tests
             });
             FormHelper.Display(new List<string> { "one", "two" }, ",", "列表");
             Assert.Equal("one,two", shown);
+            WhenShown("列表", form => { shown = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form); form.Close(); });
+            FormHelper.Display(new List<string>(), ",", "列表");
+            Assert.Equal("", shown);
 
             DataTable table = new DataTable();
             table.Columns.Add("name");

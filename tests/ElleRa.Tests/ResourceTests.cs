@@ -37,6 +37,13 @@ namespace ElleRa.Tests
             Assert.Null(Binary.ReadStringsFromBinaryFile(dll, Prefix + "Date.Missing", Encoding.Unicode));
             Assert.Null(Binary.GetImageFromBinaryFile(dll, Prefix + "Image.missing.png"));
             Assert.Null(Binary.GetIconFromBinaryFile(dll, Prefix + "Image.missing.ico"));
+
+            // 没有字节顺序标记的资源从第一个字节读起，行按给定编码解码
+            string tests = typeof(ResourceTests).Assembly.Location;
+            Encoding gb2312 = Encoding.GetEncoding("GB2312");
+            Assert.Equal("中文\n拼音", Binary.ReadAllStringFromBinaryFile(tests, "gb2312.txt", gb2312));
+            Assert.Equal(new[] { "中文", "拼音" }, Binary.ReadStringsFromBinaryFile(tests, "gb2312.txt", gb2312));
+            Assert.Equal("中文", Binary.ReadAllStringFromBinaryFile(tests, "utf8.txt", Encoding.UTF8));
         }
 
         [Fact]

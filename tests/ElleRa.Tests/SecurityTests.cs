@@ -35,6 +35,8 @@ namespace ElleRa.Tests
             Assert.Equal("明文 text", MD5Helper.Decrypt(secret, "12345678"));
             // 密钥不是 8 个字符：记日志，返回 null
             Assert.Null(MD5Helper.Encrypt("text", "short"));
+            // 密钥不对，末块填充无效：返回 null，不抛出
+            Assert.Null(MD5Helper.Decrypt(secret, "87654321"));
         }
 
         [Fact]
@@ -74,6 +76,10 @@ namespace ElleRa.Tests
                 Assert.Equal(data, File.ReadAllBytes(back));
             }
             Assert.Equal(string.Empty, new DESHelper("secret").Decrypt("not base64!"));
+            // 密钥不对，末块填充无效：返回空串或 null，不抛出
+            string wrongKey = new DESHelper("secret").Encrypt("加密 text");
+            Assert.Equal(string.Empty, new DESHelper("other").Decrypt(wrongKey));
+            Assert.Null(new DESHelper("other").Decrypt(Convert.FromBase64String(wrongKey)));
         }
 
         [Fact]

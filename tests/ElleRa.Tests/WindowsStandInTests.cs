@@ -44,6 +44,12 @@ namespace ElleRa.Tests
             Assert.Contains("first", output);
             Assert.True(output.IndexOf("second") > output.IndexOf("first"));
             Assert.Contains("single", AppHelper.ExeCommand("echo single"));
+
+            // 大量错误输出不会让调用卡住
+            System.Threading.Tasks.Task<string> noisy = System.Threading.Tasks.Task.Run(
+                () => AppHelper.ExeCommand(new[] { "head -c 1000000 /dev/zero | tr '\\0' x >&2", "echo done" }));
+            Assert.True(noisy.Wait(60000));
+            Assert.Contains("done", noisy.Result);
         }
 
         [Fact]

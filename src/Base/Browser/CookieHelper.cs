@@ -21,12 +21,18 @@ namespace ElleRa.Base.Browser
 
         public static string GetCookieValue(string name)
         {
-            return HttpContext.Current.Request.Cookies[name].Value;
+            //请求中没有该Cookie时返回null
+            HttpCookie cookie = HttpContext.Current.Request.Cookies[name];
+            return cookie == null ? null : cookie.Value;
         }
 
         public static void ClearCookie(string name)
         {
             HttpContext.Current.Response.Cookies.Remove(name);
+            //发送一个已过期的同名Cookie，浏览器才会删除它
+            HttpCookie cookie = new HttpCookie(name);
+            cookie.Expires = DateTime.Now.AddDays(-1);
+            HttpContext.Current.Response.Cookies.Add(cookie);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace ElleRa.Base.Browser
             StringBuilder builder = new StringBuilder();
             builder.Append("<script language=\"javascript\"> alert(\"");
             builder.Append(message);
-            builder.Append("\"); this.window.document.location.reload(\"");
+            builder.Append("\"); this.window.document.location.replace(\"");
             builder.Append(reloadUrl);
             builder.Append("\"); </script>");
 
@@ -113,7 +113,7 @@ namespace ElleRa.Base.Browser
         public static string CreateReloadJs(string reloadUrl)
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append("<script language=\"javascript\">this.window.document.location.reload(\"");
+            builder.Append("<script language=\"javascript\">this.window.document.location.replace(\"");
             builder.Append(reloadUrl);
             builder.Append("\"); </script>");
 

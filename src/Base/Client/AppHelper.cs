@@ -28,6 +28,7 @@ namespace ElleRa.Base.Client
             try
             {
                 p.Start();// 启动程序
+                p.BeginErrorReadLine();// 不断读走错误输出，以免其缓冲区写满而互相等待
                 //向cmd窗口发送输入信息
                 foreach (string cmd in commandText)
                 {

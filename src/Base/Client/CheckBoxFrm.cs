@@ -129,6 +129,7 @@ namespace ElleRa.Base.Client
             Button submit = new Button();
             submit.Location = new Point(cancel.Location.X - 10 - submit.Width, 50 + gb.Bottom);
             submit.Text = "确定";
+            submit.DialogResult = DialogResult.OK;
             submit.Click += submit_Click;
 
             Button select = new Button();
@@ -155,7 +156,8 @@ namespace ElleRa.Base.Client
             idSelected.Clear();
             foreach (CheckBox item in cbs)
             {
-                if (item.Checked)
+                //取消、Esc或关闭窗口时不返回这次的勾选
+                if (item.Checked && from.DialogResult == DialogResult.OK)
                 {
                     idSelected.Add(item.Name);
                 }

@@ -73,7 +73,8 @@ namespace ElleRa.Base.Client
             //托盘消息内容
             if (message != null)
             {
-                icon.Text = message;
+                //托盘提示文字最多63个字符，气泡消息显示全文
+                icon.Text = message.Length > 63 ? message.Substring(0, 63) : message;
                 icon.BalloonTipText = message;
             }
             else
@@ -95,6 +96,7 @@ namespace ElleRa.Base.Client
             #region 托盘管理
             //托盘小图标和相应窗体
             fatherFrm.FormClosing += new FormClosingEventHandler(fatherFrm_FormClosing);
+            fatherFrm.FormClosed += new FormClosedEventHandler(fatherFrm_FormClosed);
             //托盘事件
             icon.MouseClick += new MouseEventHandler(icon_MouseClick);
             #endregion
@@ -149,6 +151,18 @@ namespace ElleRa.Base.Client
                 icon.Visible = true;
                 this.icon.ShowBalloonTip(timeout);
             }
+        }
+
+        /// <summary>
+        /// 窗体真正关闭（关机、程序退出等）时释放托盘图标
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void fatherFrm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            fatherFrm.FormClosing -= new FormClosingEventHandler(fatherFrm_FormClosing);
+            fatherFrm.FormClosed -= new FormClosedEventHandler(fatherFrm_FormClosed);
+            icon.Dispose();
         }
         #endregion
     }

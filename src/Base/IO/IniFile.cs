@@ -29,9 +29,11 @@ namespace ElleRa.Base.IO
                     string fullFilePath = AppDomain.CurrentDomain.BaseDirectory + "zmStart.ini";
                     if (!File.Exists(fullFilePath))
                         using (File.Create(fullFilePath)) { }
-                    instance = new IniFile(AppDomain.CurrentDomain.BaseDirectory + "zmStart.ini");
-                    instance.WriteValue("InitializeInfo", "CompanyName", "ElleRaInfo");
-                    instance.WriteValue("InitializeInfo", "WriteDate", DateTime.Now.ToString());
+                    //初始项写完后才发布实例，锁外的检查不会拿到未初始化的实例
+                    IniFile ini = new IniFile(AppDomain.CurrentDomain.BaseDirectory + "zmStart.ini");
+                    ini.WriteValue("InitializeInfo", "CompanyName", "ElleRaInfo");
+                    ini.WriteValue("InitializeInfo", "WriteDate", DateTime.Now.ToString());
+                    instance = ini;
 
                     return instance;
                 }
@@ -48,7 +50,7 @@ namespace ElleRa.Base.IO
         #endregion
 
         [DllImport("kernel32", CharSet = CharSet.Ansi)]
-        static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
 
         /// <summary>
         /// 读取INI文件中以 "XXXX=XXXXX" 的形式定义的变量值
@@ -78,6 +80,8 @@ namespace ElleRa.Base.IO
 
             int i = GetPrivateProfileString(section, key, string.Empty, temp, 255, path);
 
+            //只返回读到的字节
+            Array.Resize(ref temp, i);
             return temp;
         }
 
@@ -92,7 +96,7 @@ namespace ElleRa.Base.IO
         {
             lock (synzObj)
             {
-                long OpStation = WritePrivateProfileString(section, key, value, path);
+                int OpStation = WritePrivateProfileString(section, key, value, path);
 
                 if (OpStation == 0) return false;
 
@@ -109,7 +113,7 @@ namespace ElleRa.Base.IO
         {
             lock (synzObj)
             {
-                long OpStation = WritePrivateProfileString(section, null, null, path);
+                int OpStation = WritePrivateProfileString(section, null, null, path);
 
                 if (OpStation == 0) return false;
 
