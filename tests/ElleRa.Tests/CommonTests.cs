@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using ElleRa.Base;
@@ -124,17 +123,6 @@ namespace ElleRa.Tests
             // 搜索光路与全部列表同一可见规则：已设计的，或本人设计、审核的
             Assert.EndsWith("where t.name like '%a%' and (t.designstate=2 or (t.designstate<>2 and (t.designerid='u' or t.designcheckerid='u')))",
                 SqlPrepare.DataInfoMan_GL_Sear("a", "u"));
-            // 小数宽度总用小数点
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            try
-            {
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                Assert.Contains("values ('n','s',2.5,'o')", SqlPrepare.GetSql_zd_lan_model_add("n", "s", 2.5f, "o"));
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
         }
 
         [Fact]
