@@ -564,14 +564,10 @@ namespace ElleRa.Database
             catch (Exception e)
             {
                 ErrorLog.Instance.Write(e);
-                if(cmd!=null)
-                cmd.Dispose();
-                 cmd.Dispose();
-                Connection.Close();
                 return false;
             }finally
             {
-                //查询成功时同样释放命令、关闭连接
+                //成功或出错都释放命令、关闭连接
                 if (cmd != null)
                     cmd.Dispose();
                 Connection.Close();
@@ -604,13 +600,10 @@ namespace ElleRa.Database
             catch (Exception e)
             {
                 ErrorLog.Instance.Write(e);
-                if(cmd!=null)
-                cmd.Dispose();
-                Connection.Close();
                 return false;
             }finally
             {
-                //查询成功时同样释放命令、关闭连接
+                //成功或出错都释放命令、关闭连接
                 if (cmd != null)
                     cmd.Dispose();
                 Connection.Close();

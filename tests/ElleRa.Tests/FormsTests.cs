@@ -99,7 +99,8 @@ namespace ElleRa.Tests
             Form form = new Form();
             form.Show();
             ZmNotifyIcon zm = new ZmNotifyIcon(form);
-            NotifyIcon icon = (NotifyIcon)typeof(ZmNotifyIcon).GetField("icon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(zm);
+            FieldInfo iconField = typeof(ZmNotifyIcon).GetField("icon", BindingFlags.NonPublic | BindingFlags.Instance);
+            NotifyIcon icon = (NotifyIcon)iconField.GetValue(zm);
             // 未给图标时用 ImageHelper.defaultNotifyIcon
             Assert.Equal(new Size(16, 16), icon.Icon.Size);
 
@@ -118,8 +119,7 @@ namespace ElleRa.Tests
 
             // 托盘提示最多 63 个字符，气泡消息为全文
             string message = new string('长', 100);
-            NotifyIcon longIcon = (NotifyIcon)typeof(ZmNotifyIcon).GetField("icon", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(new ZmNotifyIcon(new Form(), null, null, 30, message));
+            NotifyIcon longIcon = (NotifyIcon)iconField.GetValue(new ZmNotifyIcon(new Form(), null, null, 30, message));
             Assert.Equal(63, longIcon.Text.Length);
             Assert.Equal(message, longIcon.BalloonTipText);
             longIcon.Dispose();
@@ -220,15 +220,16 @@ namespace ElleRa.Tests
         public void FormHelperDisplaysAListAndATable()
         {
             string shown = null;
-            WhenShown("列表", form =>
+            Action<Form> readMessage = form =>
             {
                 // Mono 的消息框自己画正文，正文存于 msgbox_text
                 shown = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 form.Close();
-            });
+            };
+            WhenShown("列表", readMessage);
             FormHelper.Display(new List<string> { "one", "two" }, ",", "列表");
             Assert.Equal("one,two", shown);
-            WhenShown("列表", form => { shown = (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form); form.Close(); });
+            WhenShown("列表", readMessage);
             FormHelper.Display(new List<string>(), ",", "列表");
             Assert.Equal("", shown);
 
