@@ -35,8 +35,7 @@ namespace ElleRa.Base
                         }
                     }
                 }
-                string strNew = new string(c);
-                return strNew.ToString();
+                return new string(c);
             }
             catch (Exception e)
             {
@@ -69,8 +68,7 @@ namespace ElleRa.Base
                         }
                     }
                 }
-                string strNew = new string(c);
-                return strNew;
+                return new string(c);
             }
             catch (Exception e)
             {
@@ -87,12 +85,12 @@ namespace ElleRa.Base
         /// <returns></returns>
         public static int GetStringInStringCount(string orginal, string symbol)
         {
-            int temp = 0;
+            int count = 0;
             for (int i = 0, Len = orginal.Length - symbol.Length + 1; i < Len; i++)
             {
-                if (orginal.Substring(i, symbol.Length) == symbol) temp++;
+                if (orginal.Substring(i, symbol.Length) == symbol) count++;
             }
-            return temp;
+            return count;
         }
 
         /// <summary>
@@ -142,11 +140,9 @@ namespace ElleRa.Base
         {
             try
             {
-                byte[] array = new byte[2];
+                byte[] bytes = System.Text.Encoding.Default.GetBytes(input);
 
-                array = System.Text.Encoding.Default.GetBytes(input);
-
-                int i = array[0] * 256 + array[1];
+                int i = bytes[0] * 256 + bytes[1];
 
                 if (i < 0xB0A1) return "*";
                 if (i < 0xB0C5) return "A";
@@ -188,19 +184,16 @@ namespace ElleRa.Base
         public static string GetShortPinyin(string input)
         {
             string returnstr = string.Empty;
-            char temp;
 
             foreach (char c in input)
             {
-                temp = c;
-
-                if (temp <= '~')
+                if (c <= '~')
                 {
-                    returnstr += temp.ToString();
+                    returnstr += c.ToString();
                     continue;
                 }
 
-                returnstr += GetFirstCharByChar(temp.ToString());
+                returnstr += GetFirstCharByChar(c.ToString());
             }
 
             return returnstr;
@@ -243,41 +236,40 @@ namespace ElleRa.Base
         {
             try
             {
-                byte[] unicodeBytes = System.Text.Encoding.Default.GetBytes(inputChinese);
-                int unicodeBytesLength = unicodeBytes.Length;
-                StringBuilder tmp = new StringBuilder();
+                byte[] bytes = System.Text.Encoding.Default.GetBytes(inputChinese);
+                StringBuilder pinyin = new StringBuilder();
 
-                int curPyAscll;
+                int code;
 
-                for (int i = 0; i < unicodeBytesLength; i++)
+                for (int i = 0; i < bytes.Length; i++)
                 {
-                    curPyAscll = unicodeBytes[i];
+                    code = bytes[i];
 
                     //判断是不是特殊的字符
-                    if (curPyAscll > 160 && curPyAscll < 170)
+                    if (code > 160 && code < 170)
                     {
-                        if (isKeepSpecial == true)
+                        if (isKeepSpecial)
                         {
-                            tmp.Append(System.Text.Encoding.Default.GetChars(unicodeBytes, i, 2));
+                            pinyin.Append(System.Text.Encoding.Default.GetChars(bytes, i, 2));
                         }
                         i++;
                     }
                     //判断是不是汉字
-                    else if (curPyAscll > 170)
+                    else if (code > 170)
                     {
-                        curPyAscll = unicodeBytes[i] * 256 + unicodeBytes[++i] - 65536;
-                        tmp.Append(GetLongPinyin(curPyAscll));
+                        code = bytes[i] * 256 + bytes[++i] - 65536;
+                        pinyin.Append(GetLongPinyin(code));
                     }
                     //不是汉字和特殊字符的情况
                     else
                     {
-                        tmp.Append((char)curPyAscll);
+                        pinyin.Append((char)code);
                     }
                 }
 
                 StringResource.PinyinHash.Clear();
 
-                return tmp.ToString();
+                return pinyin.ToString();
             }
             catch (Exception e)
             {
@@ -298,39 +290,33 @@ namespace ElleRa.Base
                 return "零元整";
             }
 
-            string Str = "";
-            string Api = StringResource.ChineseNumber;
-            string Rmb = StringResource.ChineseUnit;
+            string chineseNumber = StringResource.ChineseNumber;
+            string chineseUnit = StringResource.ChineseUnit;
 
-            Str = ((Int64)(Math.Abs(money) * 100)).ToString();  //金额绝对值乘100后转为字符串，即分为单位。
+            string cents = ((Int64)(Math.Abs(money) * 100)).ToString();  //金额绝对值乘100后转为字符串，即分为单位。
 
-            int Length = Str.Length;   //取长度
+            System.Text.StringBuilder capitals = new System.Text.StringBuilder();
 
-            System.Text.StringBuilder Cnm = new System.Text.StringBuilder();
-
-            for (int i = 0; i < Length; i++)   //将数字替换为对应汉字，并逐个存入对应Rmb小写货币单位。
+            for (int i = 0; i < cents.Length; i++)   //将数字替换为对应汉字，并逐个存入对应的货币单位。
             {
-                string strCnm = string.Empty;
-                string strRmb = string.Empty;
+                string strNumber = string.Empty;
+                string strUnit = string.Empty;
 
-                for (int Api_i = 0; Api_i < 10; Api_i++)    //查找对应Api数组
+                for (int digit = 0; digit < chineseNumber.Length; digit++)    //查找对应的大写数字
                 {
-                    if (Convert.ToInt32(Str.Substring(i, 1)) == Api_i)
+                    if (Convert.ToInt32(cents.Substring(i, 1)) == digit)
                     {
-                        strCnm = Api.Substring(Api_i, 1);   //对应大写汉字。
-                        strRmb = Rmb.Substring(15 - Str.Length).Substring(i, 1);   //对应大写货币单位。
+                        strNumber = chineseNumber.Substring(digit, 1);   //对应大写汉字。
+                        strUnit = chineseUnit.Substring(chineseUnit.Length - cents.Length).Substring(i, 1);   //对应大写货币单位。
                         break;
                     }
                 }
 
-                Cnm.Append(strCnm);
-                Cnm.Append(strRmb);
-
-                strCnm = null;
-                strRmb = null;
+                capitals.Append(strNumber);
+                capitals.Append(strUnit);
             }
 
-            string result = Cnm.Append("整").ToString();    //生成结果，添加'整'。
+            string result = capitals.Append("整").ToString();    //生成结果，添加'整'。
 
             while (result.Contains("零分")
                 || result.Contains("零角")
@@ -345,24 +331,23 @@ namespace ElleRa.Base
                 || result.Contains("分整")
             )    //精简大写金额字符串。
             {
-                Cnm.Replace("零分", "零");
-                Cnm.Replace("零角", "零");
-                Cnm.Replace("零拾", "零");
-                Cnm.Replace("零佰", "零");
-                Cnm.Replace("零仟", "零");
-                Cnm.Replace("零万", "万");
-                Cnm.Replace("零亿", "亿");
-                Cnm.Replace("亿万", "亿");
-                Cnm.Replace("零零", "零");
-                Cnm.Replace("零圆", "圆零");
-                Cnm.Replace("零整", "整");
-                Cnm.Replace("分整", "分");
-                result = null;
-                result = Cnm.ToString();
+                capitals.Replace("零分", "零");
+                capitals.Replace("零角", "零");
+                capitals.Replace("零拾", "零");
+                capitals.Replace("零佰", "零");
+                capitals.Replace("零仟", "零");
+                capitals.Replace("零万", "万");
+                capitals.Replace("零亿", "亿");
+                capitals.Replace("亿万", "亿");
+                capitals.Replace("零零", "零");
+                capitals.Replace("零圆", "圆零");
+                capitals.Replace("零整", "整");
+                capitals.Replace("分整", "分");
+                result = capitals.ToString();
             }
             
             System.GC.Collect();
-            return (money < 0 ? "负" : "") + Cnm.ToString();
+            return (money < 0 ? "负" : "") + capitals.ToString();
         }
     }
 }
