@@ -14,7 +14,7 @@ namespace ElleRa.Base.IO
         /// </summary>
         private static IniFile instance = null;
 
-        private static readonly object synzObj = new object();
+        private static readonly object syncObject = new object();
 
         public static IniFile Instance
         {
@@ -22,7 +22,7 @@ namespace ElleRa.Base.IO
             {
                 if (null != instance) return instance;
 
-                lock (synzObj)
+                lock (syncObject)
                 {
                     if (null != instance) return instance;
 
@@ -30,7 +30,7 @@ namespace ElleRa.Base.IO
                     if (!File.Exists(fullFilePath))
                         using (File.Create(fullFilePath)) { }
                     //初始项写完后才发布实例，锁外的检查不会拿到未初始化的实例
-                    IniFile ini = new IniFile(AppDomain.CurrentDomain.BaseDirectory + "zmStart.ini");
+                    IniFile ini = new IniFile(fullFilePath);
                     ini.WriteValue("InitializeInfo", "CompanyName", "ElleRaInfo");
                     ini.WriteValue("InitializeInfo", "WriteDate", DateTime.Now.ToString());
                     instance = ini;
@@ -63,7 +63,7 @@ namespace ElleRa.Base.IO
             //每次从ini中读取多少字节
             System.Text.StringBuilder temp = new System.Text.StringBuilder(255);
 
-            int i = GetPrivateProfileString(section, key, string.Empty, temp, 255, path);
+            GetPrivateProfileString(section, key, string.Empty, temp, temp.Capacity, path);
 
             return temp.ToString(); 
         }
@@ -78,7 +78,7 @@ namespace ElleRa.Base.IO
         {
             byte[] temp = new byte[255];
 
-            int i = GetPrivateProfileString(section, key, string.Empty, temp, 255, path);
+            int i = GetPrivateProfileString(section, key, string.Empty, temp, temp.Length, path);
 
             //只返回读到的字节
             Array.Resize(ref temp, i);
@@ -94,11 +94,11 @@ namespace ElleRa.Base.IO
         /// <returns></returns>
         public bool WriteValue(string section, string key, string value)
         {
-            lock (synzObj)
+            lock (syncObject)
             {
-                int OpStation = WritePrivateProfileString(section, key, value, path);
+                int result = WritePrivateProfileString(section, key, value, path);
 
-                if (OpStation == 0) return false;
+                if (result == 0) return false;
 
                 else return true;
             }
@@ -111,11 +111,11 @@ namespace ElleRa.Base.IO
         /// <returns></returns>
         public bool ClearSection(string section)
         {
-            lock (synzObj)
+            lock (syncObject)
             {
-                int OpStation = WritePrivateProfileString(section, null, null, path);
+                int result = WritePrivateProfileString(section, null, null, path);
 
-                if (OpStation == 0) return false;
+                if (result == 0) return false;
 
                 return true;
             }

@@ -191,7 +191,6 @@ namespace ElleRa.Base.Resource
                 // ascending key order written here, for example to find the largest key not above
                 // a given code, must collect and sort the keys itself.
                 Hashtable hash = new Hashtable();
-                hash = new Hashtable();
                 // Keys are negative integers that strictly increase from here to the last entry,
                 // each one mapped to a single syllable string. Hashtable.Add throws
                 // ArgumentException on a duplicate key, so a repeated number anywhere in this list
