@@ -9,10 +9,9 @@ namespace ElleRa.Base.Browser
         public static void SaveCookie(string name, string value, double time)
         {
             HttpCookie cookie = new HttpCookie(name);
-            DateTime now = DateTime.Now;
             cookie.Value = value;
             //当time为0的时候，创建的是会话Cookie,否则是永久Cookie
-            if (time != 0) cookie.Expires = now.AddDays(time);
+            if (time != 0) cookie.Expires = DateTime.Now.AddDays(time);
 
             if (HttpContext.Current.Response.Cookies[name] != null) HttpContext.Current.Response.Cookies.Remove(name);
 

@@ -61,8 +61,7 @@ namespace ElleRa.Base.Client
         /// <returns>执行结果文本</returns>
         public static string ExeCommand(string commandText)
         {
-            string[] c = { commandText };
-            return ExeCommand(c);
+            return ExeCommand(new[] { commandText });
         }
 
         /// <summary>

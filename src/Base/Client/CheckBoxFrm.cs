@@ -15,7 +15,7 @@ namespace ElleRa.Base.Client
     {
         public void ShowDialog(out List<string> ids)
         {
-            from.ShowDialog();
+            form.ShowDialog();
             ids = idSelected;
         }
 
@@ -31,21 +31,21 @@ namespace ElleRa.Base.Client
             }
 
            int maxLength = 0;
-            int countFrm = data.Count;
-            from = new Form();
-            from.Text = title==null?"选择窗体":title;
+            int count = data.Count;
+            form = new Form();
+            form.Text = title==null?"选择窗体":title;
 
             if (fatherFrm != null)
             {
-                from.Owner = fatherFrm;
+                form.Owner = fatherFrm;
             }
 
             if (backColor != null)
             {
-                from.BackColor = (Color)backColor;
+                form.BackColor = (Color)backColor;
             }
 
-            cbs = new CheckBox[countFrm];
+            cbs = new CheckBox[count];
 
             int i = 0;
             foreach (DictionaryEntry de in data)
@@ -77,7 +77,7 @@ namespace ElleRa.Base.Client
                 i++;
             }
 
-            from.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            form.FormBorderStyle = FormBorderStyle.FixedToolWindow;
 
             GroupBox gb = new GroupBox();
             gb.Visible = true;
@@ -86,19 +86,16 @@ namespace ElleRa.Base.Client
             #region 计算尺寸
             SizeF unitSize;
 
-            StringBuilder su = new StringBuilder();
+            StringBuilder sample = new StringBuilder();
             for (int j = 0; j < maxLength; j++)
             {
-                su.Append("汉");
+                sample.Append("汉");
             }
 
-            using (Graphics g = from.CreateGraphics())
+            using (Graphics g = form.CreateGraphics())
             {
-                unitSize = g.MeasureString(su.ToString(), from.Font);
+                unitSize = g.MeasureString(sample.ToString(), form.Font);
             }
-
-            //释放字符串构造器
-            su = null;
 
             if (colCount < 4)
             {
@@ -109,17 +106,17 @@ namespace ElleRa.Base.Client
             int height = (int)unitSize.Height + 2;
 
             gb.Location = new Point(10,10);
-            gb.Size = new Size(width * colCount + 30, 30 + height * (countFrm / colCount + 1));
+            gb.Size = new Size(width * colCount + 30, 30 + height * (count / colCount + 1));
             gb.AutoSize = true;
 
-            for (i = 0; i < countFrm; i++)
+            for (i = 0; i < count; i++)
             {
                 cbs[i].Location = new Point(15 + width * (i % colCount), 20 + (i / colCount) * height);
                 gb.Controls.Add(cbs[i]);
                 cbs[i].Visible = true;
             }
 
-            from.AutoSize = true;
+            form.AutoSize = true;
 
             int formWidth = gb.Size.Width + 20;
             Button cancel = new Button();
@@ -137,33 +134,33 @@ namespace ElleRa.Base.Client
             select.Text = "全选";
             select.Click += selectAll_Click;
 
-            from.Size = new Size(formWidth+10, select.Bottom + 30);
-            from.CancelButton = cancel;
-            from.AcceptButton = submit;
+            form.Size = new Size(formWidth+10, select.Bottom + 30);
+            form.CancelButton = cancel;
+            form.AcceptButton = submit;
 
-            from.Controls.Add(cancel);
-            from.Controls.Add(submit);
-            from.Controls.Add(select);
-            from.Controls.Add(gb);
+            form.Controls.Add(cancel);
+            form.Controls.Add(submit);
+            form.Controls.Add(select);
+            form.Controls.Add(gb);
 
-            from.FormClosing += from_FormClosing;
+            form.FormClosing += form_FormClosing;
 
             #endregion
         }
 
-        void from_FormClosing(object sender, FormClosingEventArgs e)
+        void form_FormClosing(object sender, FormClosingEventArgs e)
         {
             idSelected.Clear();
             foreach (CheckBox item in cbs)
             {
                 //取消、Esc或关闭窗口时不返回这次的勾选
-                if (item.Checked && from.DialogResult == DialogResult.OK)
+                if (item.Checked && form.DialogResult == DialogResult.OK)
                 {
                     idSelected.Add(item.Name);
                 }
             }
 
-            from.Dispose();
+            form.Dispose();
         }
 
         void selectAll_Click(object sender, System.EventArgs e)
@@ -199,11 +196,11 @@ namespace ElleRa.Base.Client
                     idSelected.Add(item.Name);
                 }
             }
-            from.Dispose();
+            form.Dispose();
         }
 
         private List<string> idSelected = new List<string>();
-        private Form from;
+        private Form form;
         private CheckBox[] cbs;
     }
 }

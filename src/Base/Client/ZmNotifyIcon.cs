@@ -63,12 +63,12 @@ namespace ElleRa.Base.Client
             else
             {
                 //未初始化菜单
-                ContextMenuStrip menu_s = new ContextMenuStrip();
+                ContextMenuStrip defaultMenu = new ContextMenuStrip();
                 ToolStripMenuItem exit = new ToolStripMenuItem();
                 exit.Text = "退出"; exit.Size = new System.Drawing.Size(100, 48);
-                exit.Click+=new EventHandler(tsmi_Click);
-                menu_s.Items.Add(exit);
-                icon.ContextMenuStrip = menu_s;
+                exit.Click+=new EventHandler(exit_Click);
+                defaultMenu.Items.Add(exit);
+                icon.ContextMenuStrip = defaultMenu;
             }
             //托盘消息内容
             if (message != null)
@@ -109,7 +109,7 @@ namespace ElleRa.Base.Client
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tsmi_Click(object sender, EventArgs e)
+        private void exit_Click(object sender, EventArgs e)
         {
             this.fatherFrm.Dispose();
             this.icon.Dispose();
