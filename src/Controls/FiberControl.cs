@@ -30,7 +30,7 @@ namespace ElleRa.Controls
 		private int clickindex = -1;
 		private int TubeNumber, LastNumber;
 		private int fibercount;
-		private float outlineDia, outDia, ImportantOutDia, ImportantInDia, frpRadius,tempR,step,r,SmallW,SmallH,importantValue,tx,ty;
+		private float outlineDia, outDia, ImportantOutDia, ImportantInDia, frpDia,tubeRadius,step,r,SmallW,SmallH,tubeDistance,tx,ty;
 		private float angle = 30;
 		private Graphics gClient;
 		private System.Drawing.Point ClickPoint;
@@ -222,8 +222,8 @@ namespace ElleRa.Controls
 			gClient.DrawEllipse(Pens.Black,getRect(ImportantOutDia));
 			gClient.FillEllipse(Brushes.Gray,getRect(ImportantInDia));
 			gClient.DrawEllipse(Pens.Black,getRect(ImportantInDia));
-			gClient.FillEllipse(Brushes.White,getRect(frpRadius));
-			gClient.DrawEllipse(Pens.Black,getRect(frpRadius));
+			gClient.FillEllipse(Brushes.White,getRect(frpDia));
+			gClient.DrawEllipse(Pens.Black,getRect(frpDia));
 			
 			
 			gClient.TranslateTransform(ClientRectangle.Width/2,ClientRectangle.Height/2);//把原点平移到中心
@@ -245,13 +245,13 @@ namespace ElleRa.Controls
 					
 					//画两个内部圆
 					//大的半圆				
-					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
+					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
 
 					// The 12 dashed slots mark every position; the filled tubes are then drawn
 					// over the first TubeNumber of them.
-					gClient.DrawEllipse(DashPen,new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
-					gClient.FillEllipse(Brushes.White,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
-					gClient.DrawEllipse(DashPen,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.DrawEllipse(DashPen,new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
+					gClient.FillEllipse(Brushes.White,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.DrawEllipse(DashPen,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
 				}
 				// The outline pass leaves the transform rotated by 11 × 30 = 330 degrees, so it is
 				// cleared and the origin re-centred.
@@ -267,16 +267,16 @@ namespace ElleRa.Controls
 					
 					//画两个内部圆
 					//大的半圆				
-					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
+					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
 
-					gClient.DrawEllipse(Pens.Black,new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
-					gClient.FillEllipse(Brushes.White,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
-					gClient.DrawEllipse(Pens.Black,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.DrawEllipse(Pens.Black,new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
+					gClient.FillEllipse(Brushes.White,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.DrawEllipse(Pens.Black,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
 					
 					// tx, ty are the top-left corner of the square inscribed in the white circle:
 					// its centre minus r·sin45 on each axis. The 4×3 grid of dots fills that
 					// square exactly, since 4 × SmallW = 3 × SmallH = 2r·sin45.
-					tx=-tempR+step+r-r*sin45;
+					tx=-tubeRadius+step+r-r*sin45;
 					ty=-ImportantOutDia/2.0f+step+r-r*sin45;
 
 					if(i==TubeNumber-1&&LastNumber!=0)//如果是最后一组，并且不够12条
@@ -312,14 +312,14 @@ namespace ElleRa.Controls
 					
 					//画两个内部圆
 					//大的半圆				
-					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
+					gClient.FillEllipse(bf.GetBrush(i+1),new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
 
-					gClient.DrawEllipse(Pens.Black,new RectangleF(-tempR,-ImportantOutDia/2.0f,2*tempR,2*tempR));
+					gClient.DrawEllipse(Pens.Black,new RectangleF(-tubeRadius,-ImportantOutDia/2.0f,2*tubeRadius,2*tubeRadius));
 					//填充小圆
-					gClient.FillEllipse(Brushes.White,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
-					gClient.DrawEllipse(Pens.Black,new RectangleF(-tempR+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.FillEllipse(Brushes.White,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
+					gClient.DrawEllipse(Pens.Black,new RectangleF(-tubeRadius+step,-ImportantOutDia/2.0f+step,2*r,2*r));
                     
-					tx=-tempR+step+r-r*sin45;
+					tx=-tubeRadius+step+r-r*sin45;
 					ty=-ImportantOutDia/2.0f+step+r-r*sin45;
 					//用小圆画点
 					if(i==TubeNumber-1&&LastNumber!=0)//如果是最后一组，并且不够12条
@@ -349,11 +349,10 @@ namespace ElleRa.Controls
 		/// </summary>
 		private PointF getPointByAlpha(int i)
 		{
-			Rectangle rect=ClientRectangle;
 			// The angle is measured clockwise from 12 o'clock, matching the clockwise
 			// RotateTransform in Draw with y pointing down. Index i here is the tube drawn at
 			// rotation i×angle.
-			return new PointF(rect.Width/2+(float)(importantValue*Math.Sin(i*angle*Math.PI/180)),ClientRectangle.Height/2-(float)(importantValue*Math.Cos(i*angle*Math.PI/180)));
+			return new PointF(ClientRectangle.Width/2+(float)(tubeDistance*Math.Sin(i*angle*Math.PI/180)),ClientRectangle.Height/2-(float)(tubeDistance*Math.Cos(i*angle*Math.PI/180)));
 		}
 		/// <summary>
 		/// 重算尺寸
@@ -361,41 +360,40 @@ namespace ElleRa.Controls
 		private void ReCalcSize()
 		{
 			// Example: a 310×400 client area gives outlineDia 300, outDia 200, ImportantOutDia
-			// about 186.7, ImportantInDia about 108.9, tempR about 19.4, step about 3.2, r about
+			// about 186.7, ImportantInDia about 108.9, tubeRadius about 19.4, step about 3.2, r about
 			// 16.2, SmallW about 5.7 and SmallH about 7.6.
 			outlineDia=ClientRectangle.Width<ClientRectangle.Height?ClientRectangle.Width-step_of_outline:ClientRectangle.Height-step_of_outline;
 			outDia=outlineDia-outlineDia/3.0f;
 			ImportantOutDia=outDia-outDia/15;
 			ImportantInDia=(float)(ImportantOutDia-ImportantOutDia/2.4);
 			// getRect takes a diameter, so the centre circle is half as wide as ImportantInDia.
-			frpRadius=ImportantInDia/2.0F;
-			// tempR is half the width of the ring between ImportantInDia and ImportantOutDia, so
+			frpDia=ImportantInDia/2.0F;
+			// tubeRadius is half the width of the ring between ImportantInDia and ImportantOutDia, so
 			// each tube spans the full ring.
-			tempR=(ImportantOutDia/2.0f-ImportantInDia/2.0f)/2.0f;
-			step=tempR/6.0f;
-			r=tempR-step;
+			tubeRadius=(ImportantOutDia/2.0f-ImportantInDia/2.0f)/2.0f;
+			step=tubeRadius/6.0f;
+			r=tubeRadius-step;
 			SmallW=r*sin45/2f;
 			SmallH=2f*r*sin45/3f;
-			// The tube circles are drawn centred tempR inside ImportantOutDia/2.
-			importantValue=ImportantOutDia/2.0f-tempR;//元件中心到每个元奖中心的距离
+			// The tube circles are drawn centred tubeRadius inside ImportantOutDia/2.
+			tubeDistance=ImportantOutDia/2.0f-tubeRadius;//元件中心到每个元奖中心的距离
 		}
 		/// <summary>
-		/// 判断pl是否在lo为圆心，半径为rrr的圆内
+		/// 判断point是否在centre为圆心，半径为radius的圆内
 		/// </summary>
-		private bool isIn(PointF pl, PointF lo, float rrr)
+		private bool isIn(PointF point, PointF centre, float radius)
 		{
 			// Compares squared distances to avoid a square root; a point exactly on the edge
 			// counts as outside.
-			return (pl.X-lo.X)*(pl.X-lo.X)+(pl.Y-lo.Y)*(pl.Y-lo.Y)-rrr*rrr<0;
+			return (point.X-centre.X)*(point.X-centre.X)+(point.Y-centre.Y)*(point.Y-centre.Y)-radius*radius<0;
 		}
 		/// <summary>
 		/// 根据id和半径得到矩形框
 		/// </summary>
 		private RectangleF getRect(float n)
 		{
-			Rectangle rect=ClientRectangle;
 			// n is a diameter, and the square is centred in the client area.
-			return new RectangleF(rect.Width/2-n/2.0f,ClientRectangle.Height/2-n/2.0f,n,n);
+			return new RectangleF(ClientRectangle.Width/2-n/2.0f,ClientRectangle.Height/2-n/2.0f,n,n);
 		}
 	}
 }

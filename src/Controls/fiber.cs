@@ -49,8 +49,7 @@ namespace ElleRa.Controls
             // ignored. For example, a start X of 10 and an end X of 50 give a width of 42. A
             // height of 3 keeps the line at y = 1 inside the control.
             this.Size = new System.Drawing.Size(Math.Abs(pEndPoint.X - pStartPoint.X) + 2, 3);
-            Font font = new Font("宋体", 8f);
-            this.Font = font; 
+            this.Font = new Font("宋体", 8f);
         }
 
         protected override void OnPaint(PaintEventArgs e)

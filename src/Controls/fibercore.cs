@@ -31,11 +31,9 @@ namespace ElleRa.Controls
         private void fibercore_Paint(object sender, PaintEventArgs e)
         {
             this.Size = new Size(14,6);
-            SolidBrush SolidBrushCore = new SolidBrush(cCoreColor);
-            Pen pen = new Pen(cSurfaceColor);
-            e.Graphics.FillRectangle(SolidBrushCore, 1,1, 12, 4);
-            SolidBrushCore.Dispose();
-            pen.Dispose();
+            SolidBrush coreBrush = new SolidBrush(cCoreColor);
+            e.Graphics.FillRectangle(coreBrush, 1,1, 12, 4);
+            coreBrush.Dispose();
         }
         /// <summary>
         /// 释放控件所用到的资源
