@@ -60,8 +60,7 @@ namespace ElleRa.DataBase
         public static OleDbDataReader GetReader(string sqlStr)
         {
             OleDbCommand cmd = CreateCommand(sqlStr);
-            OleDbDataReader reader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            return reader;
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
         public static bool ExecuteNonQury(string sqlStr)
@@ -95,12 +94,12 @@ namespace ElleRa.DataBase
 
         public static DataTable GetDataSet(string sqlStr)
         {
-            DataTable ds = new DataTable();
+            DataTable dt = new DataTable();
             OleDbCommand cmd = CreateCommand(sqlStr);
             OleDbDataAdapter oda = new OleDbDataAdapter(cmd);
             try
             {
-                oda.Fill(ds);
+                oda.Fill(dt);
             }
             catch
             {
@@ -113,7 +112,7 @@ namespace ElleRa.DataBase
             cmd.Dispose();
             Close();
             oda.Dispose();
-            return ds;
+            return dt;
         }
         private static void Close()
         {

@@ -32,18 +32,18 @@ namespace ElleRa.Database
             {
                 return;
             }
-            string tn = name == null ? input.TableName : name;
-            if (!helper.ExistsTable(tn))
+            string tableName = name == null ? input.TableName : name;
+            if (!helper.ExistsTable(tableName))
             {
                 return;
             }
             #endregion
 
-            int maxcolumns = input.Columns.Count;
-            string[] sqlsss = new string[input.Rows.Count];
+            int columnCount = input.Columns.Count;
+            string[] sqls = new string[input.Rows.Count];
             StringBuilder csb = new StringBuilder();
-            csb.Append("Insert into "); csb.Append(tn); csb.Append(" (");
-            for (int j = 0; j < maxcolumns; j++)
+            csb.Append("Insert into "); csb.Append(tableName); csb.Append(" (");
+            for (int j = 0; j < columnCount; j++)
             {
                 csb.Append(input.Columns[j].ColumnName);
                 csb.Append(",");
@@ -52,13 +52,13 @@ namespace ElleRa.Database
             csb.Remove(csb.Length - 1, 1);
             csb.Append(") values (");
             StringBuilder rsb = new StringBuilder();
-            int stringhplen = csb.Length;
-            int idnex = 0;
+            int headerLength = csb.Length;
+            int index = 0;
 
             //每一行都循环一次
             foreach (DataRow r in input.Rows)
             {
-                for (int j = 0; j < maxcolumns; j++)
+                for (int j = 0; j < columnCount; j++)
                 {
                     //空值写为null
                     if (r.IsNull(j))
@@ -77,11 +77,10 @@ namespace ElleRa.Database
                 csb.Append(rsb.ToString());
                 rsb.Remove(0, rsb.Length);
                 //组织一条SQL
-                sqlsss[idnex++] = csb.ToString();
-                csb.Remove(stringhplen, csb.Length - stringhplen);
+                sqls[index++] = csb.ToString();
+                csb.Remove(headerLength, csb.Length - headerLength);
             }
-            helper.ExecuteSql(sqlsss);
-            csb = null; rsb = null;
+            helper.ExecuteSql(sqls);
         }
 
         #endregion

@@ -31,8 +31,7 @@ namespace ElleRa.Database
         /// <returns>数据适配器</returns>
         public override DbDataAdapter CreateDataAdapter(string sqlString, params DbParameter[] cmdParms)
         {
-            OdbcDataAdapter myadapter = new OdbcDataAdapter(this.CreateComand(sqlString, cmdParms) as OdbcCommand);
-            return myadapter;
+            return new OdbcDataAdapter(this.CreateComand(sqlString, cmdParms) as OdbcCommand);
         }
         /// <summary>
         /// 获取参数对象

@@ -32,8 +32,7 @@ namespace ElleRa.Database
         /// <returns>数据适配器</returns>
         public override DbDataAdapter CreateDataAdapter(string sqlString, params DbParameter[] cmdParms)
         {
-            OleDbDataAdapter myadapter = new OleDbDataAdapter(this.CreateComand(sqlString, cmdParms) as OleDbCommand);
-            return myadapter;
+            return new OleDbDataAdapter(this.CreateComand(sqlString, cmdParms) as OleDbCommand);
         }
         /// <summary>
         /// 获取参数对象
@@ -41,7 +40,7 @@ namespace ElleRa.Database
         /// <returns>参数对象</returns>
         public override DbParameter CreateParameter()
         {
-            return new System.Data.OleDb.OleDbParameter();
+            return new OleDbParameter();
         }
         /// <summary>
         /// 获取SQL命令对象

@@ -59,11 +59,11 @@ namespace ElleRa.DataBase
         /// 获得数据库连接
         /// </summary>
         /// <returns>编号</returns>
-        private static int GetConntion()
+        private static int GetConnection()
         {
             // Returns the index of the first free pooled connection opened with the default string,
             // or opens a new one and appends it at index k, the old count. A reused entry is still
-            // marked free here; the caller claims it through GetConntion(int). If opening fails,
+            // marked free here; the caller claims it through GetConnection(int). If opening fails,
             // the exception reaches the caller and the pool is unchanged.
             int inIndex = -1;
 
@@ -100,11 +100,11 @@ namespace ElleRa.DataBase
         /// <summary>
         /// 获得数据库连接
         /// </summary>
-        /// <param name="aa">连接字符串</param>
+        /// <param name="connectionString">连接字符串</param>
         /// <returns>数据库连接编号</returns>
-        private static int GetConntion(string aa)
+        private static int GetConnection(string connectionString)
         {
-            // Same search as GetConntion(), but a free connection is reused only when it was opened
+            // Same search as GetConnection(), but a free connection is reused only when it was opened
             // with the same string; otherwise a new one is opened with it.
             int inIndex = -1;
 
@@ -113,7 +113,7 @@ namespace ElleRa.DataBase
             {
                 for (int i = 0; i < k; i++)
                 {
-                    if (ConnState[i].ToString().CompareTo("1") != 0 && ((OleDbConnection)ConnPool[i]).ConnectionString == aa)
+                    if (ConnState[i].ToString().CompareTo("1") != 0 && ((OleDbConnection)ConnPool[i]).ConnectionString == connectionString)
                     {
                         inIndex = i;
                         break;
@@ -121,7 +121,7 @@ namespace ElleRa.DataBase
                 }
                 if (inIndex == -1)
                 {
-                    OleDbConnection _conn = new OleDbConnection(aa);
+                    OleDbConnection _conn = new OleDbConnection(connectionString);
                     _conn.Open();
                     Add(_conn);
                     inIndex = k;
@@ -129,7 +129,7 @@ namespace ElleRa.DataBase
             }
             else
             {
-                OleDbConnection _conn = new OleDbConnection(aa);
+                OleDbConnection _conn = new OleDbConnection(connectionString);
                 _conn.Open();
                 Add(_conn);
                 inIndex = 0;
@@ -142,7 +142,7 @@ namespace ElleRa.DataBase
         /// 获得数据库连接
         /// </summary>
         /// <returns>数据库连接</returns>
-        private static OleDbConnection GetConntion(int inIndex)
+        private static OleDbConnection GetConnection(int inIndex)
         {
             // Claims the slot by marking it in use and stamping the time. Callers hand the index
             // back to SetState when done.
@@ -303,8 +303,8 @@ namespace ElleRa.DataBase
             bool inResult = false;
 
             // Taken outside the try, so a failure to open throws instead of returning false.
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
             try
             {
 
@@ -316,9 +316,8 @@ namespace ElleRa.DataBase
                     _comm.ExecuteNonQuery();
                     inResult = true;
                 }
-                catch (Exception oException)
+                catch
                 {
-                    string ms = oException.Message;
                     inResult = false;
                 }
                 finally
@@ -350,8 +349,8 @@ namespace ElleRa.DataBase
         {
             int inResult = -1;
 
-            int inIndex = GetConntion(connectionString);
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection(connectionString);
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -362,9 +361,8 @@ namespace ElleRa.DataBase
                     // If execution throws, the error is swallowed and -1 is returned.
                     inResult = _comm.ExecuteNonQuery();
                 }
-                catch (Exception oException)
+                catch
                 {
-                    string ms = oException.Message;
                 }
                 finally
                 {
@@ -392,8 +390,8 @@ namespace ElleRa.DataBase
         {
             bool inResult = true;
 
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
             OleDbCommand cmd = new OleDbCommand();
 
             try
@@ -439,8 +437,8 @@ namespace ElleRa.DataBase
         /// <returns>数据集</returns>
         public static DataSet getDataSet(string inSelectSQL)
         {
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -475,8 +473,8 @@ namespace ElleRa.DataBase
         /// <returns>数据表</returns>
         public static DataTable getDataTable(string inSelectSQL)
         {
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -512,8 +510,8 @@ namespace ElleRa.DataBase
         /// <returns>数据集集合</returns>
         public static DataSet getDataSet(string[] inSelectSQL)
         {
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -555,8 +553,8 @@ namespace ElleRa.DataBase
         ///<returns>返回一个DataSet</returns>
         public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string inSelectSQL)
         {
-            int inIndex = GetConntion(connectionString);
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection(connectionString);
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -591,8 +589,8 @@ namespace ElleRa.DataBase
         /// <returns>数据集集合</returns>
         public static DataSet ExecuteDataset(string[] inSelectSQL)
         {
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -631,8 +629,8 @@ namespace ElleRa.DataBase
         public static OleDbDataReader ExecuteReader(string connectionString, System.Data.CommandType commandType, string inSQL)
         {
             OleDbDataReader result = null;
-            int inIndex = GetConntion(connectionString);
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection(connectionString);
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -643,9 +641,8 @@ namespace ElleRa.DataBase
                     // The reader owns the connection and closes it when it is closed.
                     result = _comm.ExecuteReader(CommandBehavior.CloseConnection);
                 }
-                catch (Exception oException)
+                catch
                 {
-                    string ms = oException.Message;
                     // A failed execution returns null instead of throwing.
                     result = null;
                 }
@@ -687,8 +684,8 @@ namespace ElleRa.DataBase
                 return "";
             }
 
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -698,14 +695,14 @@ namespace ElleRa.DataBase
                 // 返回结果
                 try
                 {
-                    Object s1 = _comm.ExecuteScalar();
-                    if (s1 == null)
+                    Object scalar = _comm.ExecuteScalar();
+                    if (scalar == null)
                     {
                         return null;
                     }
                     else
                     {
-                        return s1.ToString();
+                        return scalar.ToString();
                     }
                 }
                 catch
@@ -742,8 +739,8 @@ namespace ElleRa.DataBase
                 return "";
             }
 
-            int inIndex = GetConntion(connectionString);
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection(connectionString);
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {
@@ -751,14 +748,14 @@ namespace ElleRa.DataBase
                 _comm.CommandType = commandType;
                 try
                 {
-                    Object s1 = _comm.ExecuteScalar();
-                    if (s1 == null)
+                    Object scalar = _comm.ExecuteScalar();
+                    if (scalar == null)
                     {
                         return null;
                     }
                     else
                     {
-                        return s1.ToString();
+                        return scalar.ToString();
                     }
                 }
                 catch
@@ -792,8 +789,8 @@ namespace ElleRa.DataBase
                 return true;
 
             bool inResult = false;
-            int inIndex = GetConntion();
-            OleDbConnection conn = GetConntion(inIndex);
+            int inIndex = GetConnection();
+            OleDbConnection conn = GetConnection(inIndex);
 
             try
             {

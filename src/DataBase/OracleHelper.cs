@@ -25,8 +25,7 @@ namespace ElleRa.Database
         public override DbDataAdapter CreateDataAdapter(string sqlString, params DbParameter[] cmdParms)
         {
             //创建带有参数的数据适配器
-            OracleDataAdapter adapter = new OracleDataAdapter(CreateComand(sqlString,cmdParms)as OracleCommand);
-            return adapter;
+            return new OracleDataAdapter(CreateComand(sqlString,cmdParms)as OracleCommand);
         }
 
         public override DbParameter CreateParameter()

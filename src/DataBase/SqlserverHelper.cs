@@ -36,8 +36,7 @@ namespace ElleRa.Database
         /// </summary>
         public override DbDataAdapter CreateDataAdapter(string sqlString,params DbParameter[] cmdParms)
         {
-            SqlDataAdapter da = new SqlDataAdapter(CreateComand(sqlString, cmdParms) as SqlCommand);
-            return da;
+            return new SqlDataAdapter(CreateComand(sqlString, cmdParms) as SqlCommand);
         }
 
         /// <summary>

@@ -268,8 +268,7 @@ namespace ElleRa.Database
             try
             {
                  cmd = CreateComand(sqlString);
-                int result=cmd.ExecuteNonQuery();
-                return result;
+                return cmd.ExecuteNonQuery();
             }
             catch(System.Exception e)
             {
@@ -389,8 +388,7 @@ namespace ElleRa.Database
             {
                  cmd = CreateComand(sqlString);
                 // The reader closes the shared connection when the caller closes it.
-                DbDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                return myReader;
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch (Exception e)
             {
