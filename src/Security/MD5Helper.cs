@@ -41,7 +41,7 @@ namespace ElleRa.Security
         {
             DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
             MemoryStream stream = new MemoryStream();
-            CryptoStream stream2 = null;
+            CryptoStream cryptoStream = null;
 
             try
             {
@@ -49,13 +49,12 @@ namespace ElleRa.Security
 
                 provider.Key = Encoding.ASCII.GetBytes(key);
                 provider.IV = Encoding.ASCII.GetBytes(key);
-                stream2 = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
-                stream2.Write(bytes, 0, bytes.Length);
-                stream2.FlushFinalBlock();
+                cryptoStream = new CryptoStream(stream, provider.CreateEncryptor(), CryptoStreamMode.Write);
+                cryptoStream.Write(bytes, 0, bytes.Length);
+                cryptoStream.FlushFinalBlock();
 
                 StringBuilder sb = new StringBuilder();
-                byte[] buffer2 = stream.ToArray();
-                foreach (byte num in buffer2)
+                foreach (byte num in stream.ToArray())
                 {
                     sb.AppendFormat("{0:X2}", num);
                 }
@@ -73,9 +72,9 @@ namespace ElleRa.Security
             {
                 provider.Clear(); 
                 stream.Close();
-                if (stream2 != null)
+                if (cryptoStream != null)
                 {
-                    stream2.Close();
+                    cryptoStream.Close();
                 }
             }
         }
@@ -90,29 +89,28 @@ namespace ElleRa.Security
         {
             DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
             MemoryStream stream = new MemoryStream();
-            CryptoStream stream2 = null;
+            CryptoStream cryptoStream = null;
             try
             {
                 int length = input.Length / 2;
                 byte[] buffer = new byte[length];
                 for (int i = 0; i < length; i++)
                 {
-                    int num3 = Convert.ToInt32(input.Substring(i * 2, 2), 0x10);
-                    buffer[i] = (byte)num3;
+                    buffer[i] = (byte)Convert.ToInt32(input.Substring(i * 2, 2), 0x10);
                 }
 
                 provider.Key = Encoding.ASCII.GetBytes(key);
                 provider.IV = Encoding.ASCII.GetBytes(key);
-                stream2 = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
-                stream2.Write(buffer, 0, buffer.Length);
-                stream2.FlushFinalBlock();
+                cryptoStream = new CryptoStream(stream, provider.CreateDecryptor(), CryptoStreamMode.Write);
+                cryptoStream.Write(buffer, 0, buffer.Length);
+                cryptoStream.FlushFinalBlock();
 
                 return Encoding.Default.GetString(stream.ToArray());
             }
             catch (Exception e)
             {
                 //末块解密失败的加密流不再关闭：关闭会重做末块并再次抛出
-                stream2 = null;
+                cryptoStream = null;
                 ErrorLog.Instance.Write(e);
                 return null;
             }
@@ -121,9 +119,9 @@ namespace ElleRa.Security
                 provider.Clear();
                 stream.Close();
 
-                if (stream2 != null)
+                if (cryptoStream != null)
                 {
-                    stream2.Close();
+                    cryptoStream.Close();
                 }
             }
         }

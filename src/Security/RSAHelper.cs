@@ -15,7 +15,7 @@ namespace ElleRa.Security
         /// Starts with a freshly generated key pair, so the key getters return that pair until
         /// Encrypt or Decrypt imports another key.
         /// </summary>
-        private RSA rsa = new RSACryptoServiceProvider();
+        private RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
 
         /// <summary>
         /// 获取公钥
@@ -51,7 +51,7 @@ namespace ElleRa.Security
                 rsa.FromXmlString(publicKey);
                 // The true argument selects OAEP padding, so the input can be at most KeySize/8 -
                 // 42 bytes, for example 86 bytes with a 1024-bit key.
-                byte[] data = ((RSACryptoServiceProvider)rsa).Encrypt(Convert.FromBase64String(input), true);
+                byte[] data = rsa.Encrypt(Convert.FromBase64String(input), true);
                 return Convert.ToBase64String(data);
 			}
 			catch (Exception e)
@@ -77,7 +77,7 @@ namespace ElleRa.Security
 				// After this import, the shared instance holds the private key until another key
 				// is imported.
 				rsa.FromXmlString(privateKey);
-                byte[] data=((RSACryptoServiceProvider)rsa).Decrypt(Convert.FromBase64String(input), true);
+                byte[] data=rsa.Decrypt(Convert.FromBase64String(input), true);
                 return Convert.ToBase64String(data);
 
 			}
@@ -101,7 +101,7 @@ namespace ElleRa.Security
             try
             {
                 rsa.FromXmlString(publicKey);
-                return ((RSACryptoServiceProvider)rsa).Encrypt(input, true);
+                return rsa.Encrypt(input, true);
             }
             catch (Exception e)
             {
@@ -117,7 +117,7 @@ namespace ElleRa.Security
             try
             {
                 rsa.FromXmlString(privateKey);
-                return ((RSACryptoServiceProvider)rsa).Decrypt(input, true);
+                return rsa.Decrypt(input, true);
             }
             catch (Exception e)
             {
@@ -139,7 +139,6 @@ namespace ElleRa.Security
             try
             {
                 rsa.FromXmlString(publicKey);
-                RSACryptoServiceProvider provider = (RSACryptoServiceProvider)rsa;
                 ifs=new FileStream(inFileName,FileMode.Open,FileAccess.Read);
                 ofs =new  FileStream(outFileName,FileMode.OpenOrCreate,FileAccess.Write);
                 // OpenOrCreate does not truncate an existing file, so the stream is cut to zero
@@ -147,7 +146,7 @@ namespace ElleRa.Security
                 ofs.SetLength(0);
                 // 42 bytes are the OAEP overhead with SHA-1; with a 1024-bit key each plaintext
                 // block holds 128 - 42 = 86 bytes.
-                int blockSize = provider.KeySize / 8 - 42;
+                int blockSize = rsa.KeySize / 8 - 42;
                 byte[] buffer=new byte[blockSize];
                 long offset=0;
                 long length=ifs.Length;
@@ -162,7 +161,7 @@ namespace ElleRa.Security
                     // actually read are copied and encrypted.
                     byte[] chunk = new byte[size];
                     Array.Copy(buffer, chunk, size);
-                    byte[] value=provider.Encrypt(chunk, true);
+                    byte[] value=rsa.Encrypt(chunk, true);
                     // Every output block is exactly KeySize/8 bytes, which is the block size that
                     // the file Decrypt reads back.
                     ofs.Write(value,0,value.Length);
@@ -199,13 +198,12 @@ namespace ElleRa.Security
             try
             {
                 rsa.FromXmlString(privateKey);
-                RSACryptoServiceProvider provider = (RSACryptoServiceProvider)rsa;
                 ifs=new FileStream(inFileName,FileMode.Open,FileAccess.Read);
                 ofs =new  FileStream(outFileName,FileMode.OpenOrCreate,FileAccess.Write);
                 ofs.SetLength(0);
                 // Each ciphertext block is KeySize/8 bytes long, for example 128 bytes with a
                 // 1024-bit key.
-                int blockSize = provider.KeySize / 8;
+                int blockSize = rsa.KeySize / 8;
                 byte[] buffer=new byte[blockSize];
                 long offset=0;
                 long length=ifs.Length;
@@ -218,7 +216,7 @@ namespace ElleRa.Security
                     }
                     byte[] chunk = new byte[size];
                     Array.Copy(buffer, chunk, size);
-                    byte[] value=provider.Decrypt(chunk, true);
+                    byte[] value=rsa.Decrypt(chunk, true);
                     ofs.Write(value,0,value.Length);
                     offset+= size;
                 }

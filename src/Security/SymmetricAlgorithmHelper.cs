@@ -130,8 +130,8 @@ namespace ElleRa.Security
             try
             {
                 byte[] buffer = UTF8Encoding.UTF8.GetBytes(input);
-                ICryptoTransform desEncrypt = sa.CreateEncryptor();
-                cStream = new CryptoStream(mStream, desEncrypt, CryptoStreamMode.Write);
+                ICryptoTransform encryptor = sa.CreateEncryptor();
+                cStream = new CryptoStream(mStream, encryptor, CryptoStreamMode.Write);
                 cStream.Write(buffer, 0, buffer.Length);
                 cStream.FlushFinalBlock();
                 byte[] ret = mStream.ToArray();
@@ -165,11 +165,10 @@ namespace ElleRa.Security
             {
                 byte[] buffer = Convert.FromBase64String(input);
                 mStream = new MemoryStream(buffer, 0, buffer.Length);
-                ICryptoTransform desDecrypt = sa.CreateDecryptor();
-                cStream = new CryptoStream(mStream, desDecrypt, CryptoStreamMode.Read);
+                ICryptoTransform decryptor = sa.CreateDecryptor();
+                cStream = new CryptoStream(mStream, decryptor, CryptoStreamMode.Read);
                 StreamReader sReader = new StreamReader(cStream);
-                string retRawText = sReader.ReadToEnd();
-                return retRawText;
+                return sReader.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -199,15 +198,13 @@ namespace ElleRa.Security
             CryptoStream cStream = null;
             try
             {
-                byte[] buffer = input;
                 mStream = new MemoryStream();
-                ICryptoTransform desEncrypt = sa.CreateEncryptor();
-                cStream = new CryptoStream(mStream, desEncrypt, CryptoStreamMode.Write);
-                cStream.Write(buffer, 0, buffer.Length);
+                ICryptoTransform encryptor = sa.CreateEncryptor();
+                cStream = new CryptoStream(mStream, encryptor, CryptoStreamMode.Write);
+                cStream.Write(input, 0, input.Length);
                 cStream.FlushFinalBlock();
                 mStream.Close();
-                byte[] ret = mStream.ToArray();
-                return ret;
+                return mStream.ToArray();
             }
             catch (Exception ex)
             {
@@ -235,10 +232,9 @@ namespace ElleRa.Security
             CryptoStream cStream = null;
             try
             {
-                byte[] buffer = input;
-                mStream = new MemoryStream(buffer, 0, buffer.Length);
-                ICryptoTransform desDecrypt = sa.CreateDecryptor();
-                cStream = new CryptoStream(mStream, desDecrypt, CryptoStreamMode.Read);
+                mStream = new MemoryStream(input, 0, input.Length);
+                ICryptoTransform decryptor = sa.CreateDecryptor();
+                cStream = new CryptoStream(mStream, decryptor, CryptoStreamMode.Read);
                 MemoryStream output = new MemoryStream();
                 cStream.CopyTo(output);
                 return output.ToArray();
@@ -289,7 +285,7 @@ namespace ElleRa.Security
                 encStream = new CryptoStream(outStream, encrypto, CryptoStreamMode.Write);
                 while (rdlen < total)
                 {
-                    len = inStream.Read(bin, 0, 100);
+                    len = inStream.Read(bin, 0, bin.Length);
                     encStream.Write(bin, 0, len);
                     rdlen = rdlen + len;
                 }
@@ -325,7 +321,7 @@ namespace ElleRa.Security
         {
             FileStream inStream = null;
             FileStream outStream = null;
-            CryptoStream desStream = null;
+            CryptoStream decStream = null;
             try
             {
                 //打开需解密的、已加密的文件
@@ -341,11 +337,11 @@ namespace ElleRa.Security
                 //创建解密流对象
                 ICryptoTransform decrypto = sa.CreateDecryptor();
 
-                desStream = new CryptoStream(outStream, decrypto, CryptoStreamMode.Write);
+                decStream = new CryptoStream(outStream, decrypto, CryptoStreamMode.Write);
                 while (rdlen < total)
                 {
-                    len = inStream.Read(bin, 0, 100);
-                    desStream.Write(bin, 0, len);
+                    len = inStream.Read(bin, 0, bin.Length);
+                    decStream.Write(bin, 0, len);
                     rdlen = rdlen + len;
                 }
             }
@@ -356,9 +352,9 @@ namespace ElleRa.Security
             finally
             {
                 //关闭解密流、输入文件流和输出文件流
-                if (desStream != null)
+                if (decStream != null)
                 {
-                    desStream.Close();
+                    decStream.Close();
                 }
                 if (outStream != null)
                 {
