@@ -48,12 +48,12 @@ namespace ElleRa.Extracte
             code[54] = "西藏"; code[61] = "陕西"; code[62] = "甘肃"; code[63] = "青海"; code[64] = "宁夏";
             code[65] = "新疆"; code[71] = "台湾"; code[81] = "香港"; code[82] = "澳门"; code[91] = "国外";
             int areaCode = Int32.Parse(input.Substring(0, 2));
-            string cardcode = areaCode < code.Length ? code[areaCode] : null;
-            if (cardcode == null)
+            string areaName = areaCode < code.Length ? code[areaCode] : null;
+            if (areaName == null)
             {
                 return "身份信息中的地区非法！";
             }
-            StringBuilder result = new StringBuilder("地区：" + cardcode);
+            StringBuilder result = new StringBuilder("地区：" + areaName);
             DateTime datetime;
             try
             {
@@ -69,8 +69,7 @@ namespace ElleRa.Extracte
                 return "身份信息中的出生日期非法！";
             }
             bool isMale = ((Int32.Parse(input.Substring(16, 1))) % 2 == 1);
-            string sex = "\n性别：" + (isMale ? "男" : "女");
-            result.Append(sex);
+            result.Append("\n性别：" + (isMale ? "男" : "女"));
             return result.ToString();
         }
         #endregion

@@ -154,23 +154,23 @@ namespace ElleRa.Media
             }
             try
             {
-                int deep, r, g, b;
+                int index, r, g, b;
                 Color pixel;
                 for (int i = 1; i < width; i++)
                 {
                     for (int j = 1; j < height; j++)
                     {
-                        r = g = b = deep = 0;
+                        r = g = b = index = 0;
 
                         for (int x = -1; x <= 1; x++)
                         {
                             for (int y = -1; y <= 1; y++)
                             {
                                 pixel = input.GetPixel(i + y, j + x);
-                                r += pixel.R * WeightArray[deep];
-                                g += pixel.G * WeightArray[deep];
-                                b += pixel.B * WeightArray[deep];
-                                deep++;
+                                r += pixel.R * WeightArray[index];
+                                g += pixel.G * WeightArray[index];
+                                b += pixel.B * WeightArray[index];
+                                index++;
                             }
                         }
                         r /= weightSum;
@@ -208,23 +208,23 @@ namespace ElleRa.Media
             int[] WeightArray = laplacian == null ? new int[9] { -1, -1, -1, -1, 9, -1, -1, -1, -1 } : laplacian;
             try
             {
-                int deep, r, g, b;
+                int index, r, g, b;
                 Color pixel;
                 for (int i = 1; i < width; i++)
                 {
                     for (int j = 1; j < height; j++)
                     {
-                        r = g = b = deep = 0;
+                        r = g = b = index = 0;
 
                         for (int x = -1; x <= 1; x++)
                         {
                             for (int y = -1; y <= 1; y++)
                             {
                                 pixel = input.GetPixel(i + y, j + x);
-                                r += pixel.R * WeightArray[deep];
-                                g += pixel.G * WeightArray[deep];
-                                b += pixel.B * WeightArray[deep];
-                                deep++;
+                                r += pixel.R * WeightArray[index];
+                                g += pixel.G * WeightArray[index];
+                                b += pixel.B * WeightArray[index];
+                                index++;
                             }
                         }
 
@@ -259,15 +259,15 @@ namespace ElleRa.Media
             Bitmap resultPic = new Bitmap(width + 1, height + 1);
             try
             {
-                int ij, a, b;
+                int random, a, b;
                 Color pixel;
                 for (int i = 0; i < width; i++)
                 {
                     for (int j = 0; j < height; j++)
                     {
-                        ij = Base.CommonRandom.Next(123456);
-                        a = i + ij % size;
-                        b = j + ij % size;
+                        random = Base.CommonRandom.Next(123456);
+                        a = i + random % size;
+                        b = j + random % size;
                         a = a >= width ? width - 1 : a;
                         b = b >= height ? height - 1 : b;
                         pixel = input.GetPixel(a, b);

@@ -67,8 +67,7 @@ namespace ElleRa.Test
         /// <returns>得到一个指定的随机颜色</returns>
         public static Color GetRandomColor(int r=256,int g=256,int b=256)
         {
-            int[] c = { CommonRandom.Next(r), CommonRandom.Next(g), CommonRandom.Next(b) };
-            return Color.FromArgb(c[0], c[1], c[2]);
+            return Color.FromArgb(CommonRandom.Next(r), CommonRandom.Next(g), CommonRandom.Next(b));
         }
 
         /// <summary>

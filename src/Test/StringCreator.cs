@@ -84,24 +84,24 @@ namespace ElleRa.Test
 
         public static string[] EnglishInsignificanceSentences(int length)
         {
-            string[] test = new string[length];
+            string[] sentences = new string[length];
             int i = 0;
 
             while (i < length)
-                test[i++] = EnglishInsignificanceSentence();
+                sentences[i++] = EnglishInsignificanceSentence();
 
-            return test;
+            return sentences;
         }
 
         public static string[] EnglishInsignificanceSentences(int length, int min, int max)
         {
-            string[] test = new string[length];
+            string[] sentences = new string[length];
             int i = 0;
 
             while (i < length)
-                test[i++] = EnglishInsignificanceSentence(min, max);
+                sentences[i++] = EnglishInsignificanceSentence(min, max);
 
-            return test;
+            return sentences;
         }
 
         public static string ChineseInsignificanceSentence()
@@ -128,24 +128,24 @@ namespace ElleRa.Test
 
         public static string[] ChineseInsignificanceSentences(int length)
         {
-            string[] test = new string[length];
+            string[] sentences = new string[length];
             int i = 0;
 
             while (i < length)
-                test[i++] = ChineseInsignificanceSentence();
+                sentences[i++] = ChineseInsignificanceSentence();
 
-            return test;
+            return sentences;
         }
 
         public static string[] ChineseInsignificanceSentences(int length, int min, int max)
         {
-            string[] test = new string[length];
+            string[] sentences = new string[length];
             int i = 0;
 
             while (i < length)
-                test[i++] = ChineseInsignificanceSentence(min, max);
+                sentences[i++] = ChineseInsignificanceSentence(min, max);
 
-            return test;
+            return sentences;
         }
     }
 }

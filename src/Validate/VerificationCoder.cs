@@ -143,10 +143,10 @@ namespace ElleRa.Validate
             }
             StringBuilder code = new StringBuilder();
             //基数
-            int homeNumber = input.Length;
+            int radix = input.Length;
             for (int i = 0; i < count; i++)
             {
-                code.Append(input[CommonRandom.Next(homeNumber)]);
+                code.Append(input[CommonRandom.Next(radix)]);
             }
             return code.ToString();
         }
