@@ -396,8 +396,7 @@ namespace ElleRa.Common
             // As in the update, {3} and {4} feed both the coordinate columns and the WGS 84 point
             // geometry. mi_rpinx is an int and is written bare. The argument order must follow the
             // placeholder numbers.
-            string strSQL = string.Format(@"insert into gis_bdz (name,address,type_id,pos_x,pos_y,build_time,lan_count,jigui_count,people,phone,note,code,mi_prinx,mi_style,geoloc,grade) values('{0}','{1}','{2}',{3},{4},'{5}',{6},'{7}','{8}','{9}','{10}','{11}',{12},'{13}',mdsys.sdo_geometry(2001,8307,mdsys.sdo_point_type({3},{4},null),null,null),'{14}')", Esc(name), Esc(address), Esc(type_id), Num(pos_x), Num(pos_y), Esc(build_time), Num(lan_count), Esc(jigui_count), Esc(people), Esc(phone), Esc(note), Esc(code), mi_rpinx, Esc(strSym), Esc(grade));
-            return strSQL;
+            return string.Format(@"insert into gis_bdz (name,address,type_id,pos_x,pos_y,build_time,lan_count,jigui_count,people,phone,note,code,mi_prinx,mi_style,geoloc,grade) values('{0}','{1}','{2}',{3},{4},'{5}',{6},'{7}','{8}','{9}','{10}','{11}',{12},'{13}',mdsys.sdo_geometry(2001,8307,mdsys.sdo_point_type({3},{4},null),null,null),'{14}')", Esc(name), Esc(address), Esc(type_id), Num(pos_x), Num(pos_y), Esc(build_time), Num(lan_count), Esc(jigui_count), Esc(people), Esc(phone), Esc(note), Esc(code), mi_rpinx, Esc(strSym), Esc(grade));
         }
 
         /// <summary>

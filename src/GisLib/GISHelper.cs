@@ -495,7 +495,7 @@ namespace ElleRa.GisLib
 
             try
             {
-                iZM = iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
+                iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
             }
             catch
             {
@@ -618,7 +618,7 @@ namespace ElleRa.GisLib
                         break;
                 }
                 dTotalLength = dTotalLength+dAreaCoeff;
-                dTotalLength += ((double)dcyd) / 1000;
+                dTotalLength += dcyd / 1000;
             }
             dt.Dispose();
 
@@ -760,7 +760,7 @@ namespace ElleRa.GisLib
 
             try
             {
-                iZM = iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
+                iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
             }
             catch
             {
@@ -872,7 +872,7 @@ namespace ElleRa.GisLib
                         break;
                 }
                 dTotalLength = dTotalLength + dAreaCoeff;
-                dTotalLength += ((double)dcyd) / 1000;
+                dTotalLength += dcyd / 1000;
             }
             dt.Dispose();
 
@@ -1010,7 +1010,7 @@ namespace ElleRa.GisLib
 
             try
             {
-                iZM = iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
+                iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
             }
             catch
             {
@@ -1122,7 +1122,7 @@ namespace ElleRa.GisLib
                         break;
                 }
                 dTotalLength = dTotalLength + dAreaCoeff;
-                dTotalLength += ((double)dcyd) / 1000;
+                dTotalLength += dcyd / 1000;
             }
             dt.Dispose();
 
@@ -1265,7 +1265,7 @@ namespace ElleRa.GisLib
 
             try
             {
-                iZM = iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
+                iZM = Convert.ToDouble(LocalLog.ReadValue("光缆统计参数", "直埋"));
             }
             catch
             {
@@ -1384,7 +1384,7 @@ namespace ElleRa.GisLib
                 }
                 // Unlike the totals above, redundancy is folded into the segment's own value
                 // before it is stored.
-                dAreaCoeff += ((double)dcyd) / 1000;
+                dAreaCoeff += dcyd / 1000;
                 dTotalLength = dTotalLength + dAreaCoeff;
                 returndr[1] = dTotalLength;
                 returndt.Rows.Add(returndr);
