@@ -61,40 +61,7 @@ namespace ElleRa.DataBase
         /// <returns>编号</returns>
         private static int GetConnection()
         {
-            // Returns the index of the first free pooled connection opened with the default string,
-            // or opens a new one and appends it at index k, the old count. A reused entry is still
-            // marked free here; the caller claims it through GetConnection(int). If opening fails,
-            // the exception reaches the caller and the pool is unchanged.
-            int inIndex = -1;
-
-            int k = ConnPool.Count;
-            if (k > 0)
-            {
-                for (int i = 0; i < k; i++)
-                {
-                    if (ConnState[i].ToString().CompareTo("1") != 0 && ((OleDbConnection)ConnPool[i]).ConnectionString == connStr)
-                    {
-                        inIndex = i;
-                        break;
-                    }
-                }
-                if (inIndex == -1)
-                {
-                    OleDbConnection _conn = new OleDbConnection(connStr);
-                    _conn.Open();
-                    Add(_conn);
-                    inIndex = k;
-                }
-            }
-            else
-            {
-                OleDbConnection _conn = new OleDbConnection(connStr);
-                _conn.Open();
-                Add(_conn);
-                inIndex = 0;
-            }
-
-            return inIndex;
+            return GetConnection(connStr);
         }
 
         /// <summary>
@@ -104,8 +71,10 @@ namespace ElleRa.DataBase
         /// <returns>数据库连接编号</returns>
         private static int GetConnection(string connectionString)
         {
-            // Same search as GetConnection(), but a free connection is reused only when it was opened
-            // with the same string; otherwise a new one is opened with it.
+            // Returns the index of the first free pooled connection opened with this string, or
+            // opens a new one with it and appends it at index k, the old count. A reused entry is
+            // still marked free here; the caller claims it through GetConnection(int). If opening
+            // fails, the exception reaches the caller and the pool is unchanged.
             int inIndex = -1;
 
             int k = ConnPool.Count;
